@@ -1,0 +1,32 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+public class ActionTimer : MonoBehaviour 
+{
+    Animator myAnim;
+	void Start ()
+    {
+        myAnim = GetComponent<Animator>();
+        StartCoroutine(Action());
+	}
+    /// <summary>
+    /// Every 8 to 23 s fires Action with 3-in-10 odds; the int Random.Range excludes 10, so only 7,
+    /// 8 and 9 pass.
+    /// </summary>
+    IEnumerator Action()
+    {
+        do
+        {
+            yield return null;
+            float rT = Random.Range(8f, 23f);
+            yield return new WaitForSeconds(rT);
+            int boL = Random.Range(0, 10);
+            if (boL >= 7)
+            {
+                myAnim.SetTrigger("Action");
+            }
+            yield return null;
+        }
+        while (true);
+    }
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+using com.adjust.sdk;
+using Facebook.Unity;
+using UnityEngine.UI;
+
+public class FbShare : MonoBehaviour {
+
+    public void TryShare()
+    {
+        if (ProviderValue.InternetStatus())
+        {
+          
+            if (FB.IsInitialized){
+                if (FB.IsLoggedIn)
+                {
+                    ShareNew();
+
+                }
+                else
+                {
+                    // Unsubscribing first keeps repeated taps from registering ShareNew more than
+                    // once, which would share several times after one login.
+                    FacebookManager.OnLogin -= ShareNew;
+                    FacebookManager.OnLogin += ShareNew;
+                    FacebookManager.instance.LoginButton();
+                }
+            }
+            else
+            {
+                Debug.LogError("Fb dont init!");
+            }
+
+        }
+        else
+        {
+            // FindWithTag only finds active objects, so this needs the panel active in the scene
+            // already.
+            GameObject.FindWithTag("InternetOfflinePanel").SetActive(true);
+        }
+        
+
+        
+    }
+
+    void ShareNew()
+    {
+        string linkAdd = "http://www.game-site.example/";
+
+        FB.FeedShare(string.Empty,new System.Uri(linkAdd), "Fluffland Adventum", "I like this game!", "More about the game you can find here", null, string.Empty,GetFbCallbcakAfterLoginAndShare);
+    }
+
+    void GetFbCallbcakAfterLoginAndShare(Facebook.Unity.IShareResult result)
+    {
+        // The event is tracked whatever the share result holds, including a cancelled or failed
+        // share.
+        AdjustEvent adjustEv = new AdjustEvent("ADJUST_EVENT_TOKEN");
+        Adjust.trackEvent(adjustEv);
+    }
+
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine.SceneManagement;
+using UnityEngine;
+
+public class SimpleLoader : MonoBehaviour
+{
+    public void LoadLevel()
+    {
+        SceneManager.LoadSceneAsync("LoadLevel");
+    }
+}
