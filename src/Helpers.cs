@@ -30,6 +30,17 @@ public static class Helpers
         return obj.GetType().GetProperty(propertyName).GetValue(obj, null);
     }
 
+    public static class Utilities
+    {
+        public static string ConvertToJsonString(System.Collections.Generic.Dictionary<string, object> data)
+        {
+            return System.Text.Json.JsonSerializer.Serialize(data, new System.Text.Json.JsonSerializerOptions
+            {
+                Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping
+            });
+        }
+    }
+
 
     
 }

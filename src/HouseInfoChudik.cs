@@ -427,7 +427,7 @@ public class HouseInfoChudik : MonoBehaviour {
 
         if (_color == ColorBtn.red)
         {
-            if (_bomb == TypeBomb.HorisontalBomb)
+            if (_bomb == TypeBomb.HorizontalBomb)
             {
                 return BombRed[0];
             }
@@ -446,7 +446,7 @@ public class HouseInfoChudik : MonoBehaviour {
         }
         if (_color == ColorBtn.green)
         {
-            if (_bomb == TypeBomb.HorisontalBomb)
+            if (_bomb == TypeBomb.HorizontalBomb)
             {
                 return BombGreen[0];
             }
@@ -465,7 +465,7 @@ public class HouseInfoChudik : MonoBehaviour {
         }
         if (_color == ColorBtn.blue)
         {
-            if (_bomb == TypeBomb.HorisontalBomb)
+            if (_bomb == TypeBomb.HorizontalBomb)
             {
                 return BombBlue[0];
             }
@@ -484,7 +484,7 @@ public class HouseInfoChudik : MonoBehaviour {
         }
         if (_color == ColorBtn.yellow)
         {
-            if (_bomb == TypeBomb.HorisontalBomb)
+            if (_bomb == TypeBomb.HorizontalBomb)
             {
                 return BombYellow[0];
             }
@@ -510,7 +510,7 @@ public class HouseInfoChudik : MonoBehaviour {
     /// </summary>
     public int ReturnDmgForChudik(TypeBomb myBomb, int level)
     {
-        if (myBomb == TypeBomb.HorisontalBomb || myBomb == TypeBomb.VerticalBomb)
+        if (myBomb == TypeBomb.HorizontalBomb || myBomb == TypeBomb.VerticalBomb)
         {
             return HorAndVertBombDmg[level-1];
         }
@@ -532,7 +532,7 @@ public class HouseInfoChudik : MonoBehaviour {
     int DamageUpForLevel(TypeBomb myBomb, int level)
     {
         int dmg = 0;
-        if (myBomb == TypeBomb.HorisontalBomb || myBomb == TypeBomb.VerticalBomb)
+        if (myBomb == TypeBomb.HorizontalBomb || myBomb == TypeBomb.VerticalBomb)
         {
             dmg = HorAndVertBombDmg[level- 1] - HorAndVertBombDmg[level - 2];
         }

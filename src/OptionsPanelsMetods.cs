@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using Localizator;
 using Facebook.Unity;
 
 // класс, содержащий методы для панелей(настроек и переключения языков)

@@ -127,7 +127,7 @@ public class Parabola : MonoBehaviour
         {
             return 9f;
         }
-        else if (myColor == ColorBtn.Crey)
+        else if (myColor == ColorBtn.red)
         {
             return 7f;
         }

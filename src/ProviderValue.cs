@@ -649,7 +649,7 @@ public static class ProviderValue
         PlayerPrefs.SetInt(_energ, usInf.E);
         PlayerPrefs.SetInt(_lv, usInf.L);
         int count = usInf.R1 + usInf.R2 + usInf.R4 + usInf.R3 + 1;
-        for (int n = 0; n < usInf.Сharacters.Length; n++)
+        for (int n = 0; n < usInf.Сharacters.Count; n++)
         {
             PlayerPrefs.SetInt(_pr, 0);
             PlayerPrefs.SetInt(_pc, 0);

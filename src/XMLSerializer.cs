@@ -628,7 +628,7 @@ public static class TaskrReedSerialization
 		List<EnemyProtect> p = new List<EnemyProtect>();
 		for (int i = 0; i < 5; i++)
 		{
-			p.Add(EnemyProtect.None);
+			p.Add(EnemyProtect.NoneProt);
 
 		}
 		r._enProt = p.ToArray();

@@ -1,0 +1,10 @@
+public enum ColorBtn
+{
+    red,
+    blue,
+    green,
+    yellow,
+    blackBed,
+    crystal,
+    black
+}

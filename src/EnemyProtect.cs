@@ -1,0 +1,8 @@
+public enum EnemyProtect
+{
+    NoneProt,
+    Rp,
+    Bp,
+    Gp,
+    Yp
+}

@@ -1,0 +1,6 @@
+public enum EnemyType
+{
+    Vrag1,
+    Vrag2,
+    Vrag3
+}

@@ -1,0 +1,20 @@
+public enum EnemyWeakness
+{
+    NoneWeak,
+    RedHorizontalBomb,
+    RedVerticalBomb,
+    RedColorBomb,
+    RedRombBomb,
+    BlueHorizontalBomb,
+    BlueVerticalBomb,
+    BlueColorBomb,
+    BlueRombBomb,
+    GreenHorizontalBomb,
+    GreenVerticalBomb,
+    GreenColorBomb,
+    GreenRombBomb,
+    YellowHorizontalBomb,
+    YellowVerticalBomb,
+    YellowColorBomb,
+    YellowRombBomb
+}

@@ -1,0 +1,12 @@
+public enum Languages
+{
+    English,
+    Spanish,
+    Portuguese,
+    French,
+    German,
+    Chinese,
+    Japanese,
+    Italian,
+    Russian
+}

@@ -1,0 +1,9 @@
+public enum LocationType
+{
+    Meadow,
+    Snow,
+    Island,
+    Desert,
+    Cave,
+    TrainLocation
+}

@@ -1,0 +1,5 @@
+public struct MatrixPosBtn
+{
+    public int Vight;
+    public int Height;
+}

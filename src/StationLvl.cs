@@ -1,0 +1,6 @@
+public enum StationLvl
+{
+    closed,
+    open,
+    current
+}

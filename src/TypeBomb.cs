@@ -1,0 +1,7 @@
+public enum TypeBomb
+{
+    RombBomb,
+    HorizontalBomb,
+    VerticalBomb,
+    ColorCubeBomb
+}

@@ -1,0 +1,6 @@
+public enum TypePanel
+{
+    Option,
+    LangPanel,
+    FbPanel
+}

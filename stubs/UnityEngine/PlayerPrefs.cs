@@ -1,0 +1,97 @@
+// Stand-in for the Unity engine's PlayerPrefs: a key-value store in memory, written by Save() to playerprefs.json in Application.persistentDataPath.
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public class PlayerPrefs
+    {
+        internal const string FileName = "playerprefs.json";
+
+        sealed class Store
+        {
+            public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
+            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
+            public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
+        }
+
+        static Store store = new Store();
+
+        public static bool HasKey(string key)
+        {
+            return store.ints.ContainsKey(key) || store.floats.ContainsKey(key) || store.strings.ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            store.ints.Remove(key);
+            store.floats.Remove(key);
+            store.strings.Remove(key);
+        }
+
+        public static int GetInt(string key)
+        {
+            return GetInt(key, 0);
+        }
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            int value;
+            return store.ints.TryGetValue(key, out value) ? value : defaultValue;
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            DeleteKey(key);
+            store.ints[key] = value;
+        }
+
+        public static float GetFloat(string key)
+        {
+            float value;
+            return store.floats.TryGetValue(key, out value) ? value : 0f;
+        }
+
+        public static void SetFloat(string key, float value)
+        {
+            DeleteKey(key);
+            store.floats[key] = value;
+        }
+
+        public static string GetString(string key)
+        {
+            return GetString(key, "");
+        }
+
+        public static string GetString(string key, string defaultValue)
+        {
+            string value;
+            return store.strings.TryGetValue(key, out value) ? value : defaultValue;
+        }
+
+        public static void SetString(string key, string value)
+        {
+            DeleteKey(key);
+            store.strings[key] = value;
+        }
+
+        public static void Save()
+        {
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, FileName), JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true }));
+        }
+
+        internal static void Clear()
+        {
+            store = new Store();
+        }
+
+        // Reads the saved store back from a persistentDataPath (or starts empty when it has none).
+        internal static void Load(string folder)
+        {
+            string path = Path.Combine(folder, FileName);
+            store = File.Exists(path) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(path)) : new Store();
+        }
+    }
+}
