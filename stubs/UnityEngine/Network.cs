@@ -67,9 +67,10 @@ namespace UnityEngine
     {
         static readonly HttpClient Client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(30) };
 
-        internal volatile bool done;
-        internal byte[] bytes = new byte[0];
+        volatile bool finished;
+        int failedAt = -1;
         internal string error;
+        internal byte[] bytes = new byte[0];
         internal long status;
         internal bool networkError;
 
@@ -129,7 +130,13 @@ namespace UnityEngine
                 networkError = true;
                 error = e is TaskCanceledException ? "Request timeout" : "Cannot connect to destination host";
             }
-            done = true;
+            finished = true;
+        }
+
+        // A request ends no sooner than the next frame, as in Unity (a failure too).
+        internal bool done
+        {
+            get { return finished || (failedAt >= 0 && Engine.frame > failedAt); }
         }
 
         void ReadFile(string url)
@@ -154,14 +161,14 @@ namespace UnityEngine
                 Fail("Couldn't open file " + path);
                 return;
             }
-            done = true;
+            finished = true;
         }
 
         void Fail(string message)
         {
             networkError = true;
             error = message;
-            done = true;
+            failedAt = Engine.frame;
         }
     }
 

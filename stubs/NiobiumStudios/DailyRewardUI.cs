@@ -1,0 +1,119 @@
+// Stand-in for NiobiumStudios' Daily Rewards asset (DailyRewardUI): a small working replacement written from the
+// project's caller (DailyRewardsInterface). One day's cell: its Text parts show "Day N", the reward and the state, its
+// Image shows the reward's sprite, tinted by the state. Parts left unset are taken from the cell's own hierarchy
+// (Texts in order: day, reward, state; the first Image); a cell without them still keeps its fields.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace NiobiumStudios
+{
+    public class DailyRewardUI : MonoBehaviour
+    {
+        public enum DailyRewardState
+        {
+            UNCLAIMED_AVAILABLE,
+            UNCLAIMED_UNAVAILABLE,
+            CLAIMED
+        }
+
+        public bool showRewardName;
+        public int day;
+        public Reward reward;
+        public DailyRewardState state = DailyRewardState.UNCLAIMED_UNAVAILABLE;
+        // Kept as given (the project always passes 1).
+        public int gradation = 1;
+
+        public Text textDay;
+        public Text textReward;
+        public Text textState;
+        public Image imageReward;
+        public GameObject shines;
+
+        public bool Shining { get; private set; }
+
+        public void Initialize()
+        {
+            var texts = new List<Text>();
+            var images = new List<Image>();
+            Collect(transform, texts, images);
+            if (textDay == null && texts.Count > 0)
+            {
+                textDay = texts[0];
+            }
+            if (textReward == null && texts.Count > 1)
+            {
+                textReward = texts[1];
+            }
+            if (textState == null && texts.Count > 2)
+            {
+                textState = texts[2];
+            }
+            if (imageReward == null && images.Count > 0)
+            {
+                imageReward = images[0];
+            }
+            Refresh();
+        }
+
+        public void Refresh()
+        {
+            if (this == null)
+            {
+                return;
+            }
+            if (textDay != null)
+            {
+                textDay.text = "Day " + day;
+            }
+            if (textReward != null && reward != null)
+            {
+                textReward.text = reward.reward > 0 ? (showRewardName ? reward.reward + " " + reward.unit : reward.reward.ToString()) : reward.unit;
+            }
+            if (textState != null)
+            {
+                textState.text = state == DailyRewardState.CLAIMED ? "Claimed" : state == DailyRewardState.UNCLAIMED_AVAILABLE ? "Available" : "Locked";
+            }
+            if (imageReward != null)
+            {
+                if (reward != null)
+                {
+                    imageReward.sprite = reward.sprite;
+                }
+                imageReward.color = state == DailyRewardState.CLAIMED ? new Color(0.5f, 0.5f, 0.5f, 1f) : state == DailyRewardState.UNCLAIMED_AVAILABLE ? Color.white : new Color(1f, 1f, 1f, 0.5f);
+            }
+        }
+
+        // Marks the cell as a highlighted one (every sixth day in the project) and shows its shines object if it has one.
+        public void SetShines()
+        {
+            Shining = true;
+            if (shines != null)
+            {
+                shines.SetActive(true);
+            }
+        }
+
+        static void Collect(Transform t, List<Text> texts, List<Image> images)
+        {
+            if (t == null)
+            {
+                return;
+            }
+            Text text = t.GetComponent<Text>();
+            if (text != null)
+            {
+                texts.Add(text);
+            }
+            Image image = t.GetComponent<Image>();
+            if (image != null)
+            {
+                images.Add(image);
+            }
+            for (int i = 0; i < t.childCount; i++)
+            {
+                Collect(t.GetChild(i), texts, images);
+            }
+        }
+    }
+}
