@@ -168,6 +168,7 @@ namespace NiobiumStudios
             {
                 Destroy(dailyRewardsGroup.transform.GetChild(i).gameObject);
             }
+            dailyRewardsUI.Clear();
 
             // 1/5f is 0.2, rounded up to 1, so gradation is always 1.
             int gradation = Mathf.Abs(Mathf.CeilToInt(1 / 5f));
