@@ -28,6 +28,9 @@ public static class MenuScenes
             m.AddComponent<DailyRewardManager>().rewards = DailyRewardList();
             m.AddComponent<DailyRewards>();
             m.AddComponent<DailyRewardsTick>();
+            // The store lives on with the managers: its controller is static and answers the Purchaser that
+            // initialized it; ShopManager finds it in every scene.
+            m.AddComponent<Purchaser>();
         }
         var canvas = MakeUi<Canvas>("Canvas", null, "Canvas").gameObject;
         MakeImage("Splash", canvas);
@@ -266,7 +269,7 @@ public static class MenuScenes
         return res;
     }
 
-    // ShopManager on the camera with its loading panel and the parent the shop panels go under, and the store.
+    // ShopManager on the camera with its loading panel and the parent the shop panels go under.
     public static ShopManager MakeShop(GameObject cam, GameObject canvas)
     {
         var shop = cam.AddComponent<ShopManager>();
@@ -274,7 +277,8 @@ public static class MenuScenes
         shop.ParentShopTransform = parent.transform;
         shop.LoadPanel = Panel("LoadingPanel", canvas, false, "LoadingPanel");
         LocText("Text", shop.LoadPanel, "AtName44");
-        Make<Purchaser>("Purchaser");
+        // The older crystal exchange (CrystalShop.ByCrystal): without enough gold it opens this gold shop panel.
+        cam.AddComponent<CrystalShop>().GoldShopAnim = Panel("GoldShopPanel", parent, true).AddComponent<Animator>();
         // Looked up by tag and activated by OptionsPanelsMetods.CallLogin and FbShare.TryShare when
         // offline; FindWithTag finds only active objects, so it stays active.
         Panel("InternetOfflinePanel", canvas, true, "InternetOfflinePanel");

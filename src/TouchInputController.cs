@@ -114,7 +114,7 @@ public class TouchInputController : MonoBehaviour
             gameControl.RemoveBtnForRow(lastBtn, SetHitedBomb(), btn);
             gameControl.SoundControl.SelectBtnAudio(false, lastBtn.selectedColor != ColorBtn.blackBed);
         }
-        else if (!SelectedRow.Contains(btn) && btn.selectedColor == SelectedRow[0].selectedColor && IsNeighbour(lastBtn, btn))
+        else if (!SelectedRow.Contains(btn) && btn.selectedColor == SelectedRow[0].selectedColor && GameLogicprovider.IsNeighbour(lastBtn, btn))
         {
             SelectedRow.Add(btn);
             btn.SelectButton();
@@ -151,28 +151,5 @@ public class TouchInputController : MonoBehaviour
             }
         }
         return false;
-    }
-
-    /// <summary>
-    /// Two cells away in one of eight directions, with no wall on the cell between them (a wall
-    /// cell for a straight step, a diagonal block for a diagonal one).
-    /// </summary>
-    bool IsNeighbour(ButtonInf from, ButtonInf other)
-    {
-        int dV = other.MyPos.Vight - from.MyPos.Vight;
-        int dH = other.MyPos.Height - from.MyPos.Height;
-        if (Mathf.Abs(dV) > 2 || Mathf.Abs(dH) > 2 || dV % 2 != 0 || dH % 2 != 0 || (dV == 0 && dH == 0))
-        {
-            return false;
-        }
-        List<MatrixPosBtn> walls = (dV != 0 && dH != 0) ? GameProcessController.GetDiagonalObstraclepos : GameProcessController.GetObstraclePos;
-        foreach (MatrixPosBtn wall in walls)
-        {
-            if (wall.Vight == from.MyPos.Vight + dV / 2 && wall.Height == from.MyPos.Height + dH / 2)
-            {
-                return false;
-            }
-        }
-        return true;
     }
 }
