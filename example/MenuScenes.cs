@@ -58,7 +58,7 @@ public static class MenuScenes
         MakeResources(cam, canvas);
         MakeShop(cam, canvas);
         MakeWheel(cam, canvas);
-        Make<GUIMenu>("DebugMenu");
+        Make<GUIMenu>("DebugMenu").gameObject.AddComponent<FlashGenerator>();
 
         // The map scroll with its 14 parts and the level buttons "1".."5".
         var map = MakeUi("Map", canvas);
@@ -98,6 +98,10 @@ public static class MenuScenes
         MakeButton("CrystalShopBtn", canvas);
         MakeButton("EnergyShopBtn", canvas);
         MakeButton("ShareBtn", canvas).gameObject.AddComponent<FbShare>();
+        // Debug buttons: EnergyControl zeroes, adds or (with neither flag) spends energy.
+        MakeButton("EnergyZeroBtn", canvas).gameObject.AddComponent<EnergyControl>().oneClickZero = true;
+        MakeButton("EnergyPlusBtn", canvas).gameObject.AddComponent<EnergyControl>().oneClickPlus = true;
+        MakeButton("EnergyMinusBtn", canvas).gameObject.AddComponent<EnergyControl>();
         MakeDailyRewards(canvas);
         MakeTreeTutorial(canvas);
     }
