@@ -159,7 +159,7 @@ public class HouseLvlController : MonoBehaviour
                                     // the parse throws.
                                     int index = int.Parse(hit.collider.name);
                                     SelectorChydik.ShowChydikStat(index);                                        
-                                    NonChydikWiew = true;
+                                    NonChydikWiew = SelectorChydik.PanelForStat.activeSelf;
                                     PreSelect = false;
                                 }
                             }

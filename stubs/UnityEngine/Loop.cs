@@ -419,14 +419,7 @@ namespace UnityEngine
                         co.Step();
                     }
                 }
-                foreach (PendingDestroy d in destroys.ToArray())
-                {
-                    if (d.due <= time + 1e-5)
-                    {
-                        destroys.Remove(d);
-                        DestroyNow(d.target);
-                    }
-                }
+                DestroyDue();
             }
             finally
             {
@@ -434,6 +427,18 @@ namespace UnityEngine
                 inEndOfFrame = false;
             }
             SwitchPendingScenes();
+        }
+
+        static void DestroyDue()
+        {
+            foreach (PendingDestroy d in destroys.ToArray())
+            {
+                if (d.due <= time + 1e-5)
+                {
+                    destroys.Remove(d);
+                    DestroyNow(d.target);
+                }
+            }
         }
 
         static List<MonoBehaviour> LiveBehaviours()
@@ -536,6 +541,8 @@ namespace UnityEngine
                         SyncState(go);
                     }
                 }
+                // As in Unity, what the new scene's Awake or OnEnable destroyed is gone before its first frame (no Start).
+                DestroyDue();
             }
             finally
             {
