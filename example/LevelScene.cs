@@ -16,7 +16,8 @@ public static class LevelScene
 
     // The prefabs the level's fields hold, under "Level/...": ButtonInf (the tile), Chydik0..15 (characters 0-3 red,
     // 4-7 blue, 8-11 green, 12-15 yellow), Shot_Red..Shot_Yellow (their Parabola shots), Enemy0..2 (Vrag1..3),
-    // Road0..2 and Fon0..2 (background segments), DynamicMObsSoft, SlimeObstracle, ObsVisableDmgObj, ObsVisableDmgObjSmall.
+    // Road0..2 and Fon0..2 (background segments), DynamicMObsSoft, SlimeObstracle, ObsVisableDmgObj, ObsVisableDmgObjSmall,
+    // EnemyShot (what EnemyAttack flies from the enemy onto the obstacles its power throws).
     public static void RegisterPrefabs()
     {
         GameObject tile = Prefab(Dir + "ButtonInf");
@@ -70,6 +71,11 @@ public static class LevelScene
             go.AddComponent<SpriteRenderer>();
             go.AddComponent<Animator>();
         }
+        // The obstacles an enemy's power throws onto the board: EnemyAttack flies a shot from the enemy to them.
+        GameObject enemyShot = Prefab(Dir + "EnemyShot");
+        enemyShot.AddComponent<SpriteRenderer>();
+        Load("DynamicMObsSoft").AddComponent<EnemyAttack>().AnimObject = enemyShot;
+        Load("SlimeObstracle").AddComponent<EnemyAttack>().AnimObject = enemyShot;
     }
 
     public static void Build(string sceneName)
@@ -197,7 +203,7 @@ public static class LevelScene
         loadPanel.SetActive(false);
         Make("LoadingPanel", canvas, "LoadingPanel");
         Make("InternetOfflinePanel", canvas, "InternetOfflinePanel");
-        Make<ClearTurns>("Cheats", canvas);
+        Make<ClearTurns>("Cheats", canvas).gameObject.AddComponent<GetChudikStatsMono>();
 
         // The world behind the board: the road (Fon1, enemies walk under it) and the far layer (Fon2).
         GameObject fon1 = Root(roots, "Fon1");
@@ -220,6 +226,7 @@ public static class LevelScene
         cam.transform.position = new Vector3(0f, 0f, -10f);
         Camera camera = cam.AddComponent<Camera>();
         camera.orthographicSize = 15.6f;
+        cam.AddComponent<Kostil>();
         cam.AddComponent<AudioListener>();
         AudioControl audio = MakeAudio(cam);
         AudioOptions options = cam.AddComponent<AudioOptions>();
