@@ -2647,7 +2647,7 @@ public class GameProcessController : MonoBehaviour
     IEnumerator LoadWinLevel()
     {
         yield return null;
-        int temp = ProviderValue.ReturnNewChydik(ProviderValue.GetOpnLvl() - 1, false);
+        int temp = ProviderValue.ReturnNewChydik(ProviderValue.GetOpnLvl() - 1, OpnNew);
         yield return new WaitForSeconds(2f);
         if (temp != -64)
         {
