@@ -10,6 +10,11 @@ public static class Program
     {
         string path = args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "persistent");
         StandIns.ResetAll();
+        // A second argument is this device's id (another device of the same player has its own folder and id).
+        if (args.Length > 1)
+        {
+            SystemInfo.deviceUniqueIdentifier = args[1];
+        }
         EngineHost.EchoLog = true;
         Game.Echo = true;
 

@@ -44,6 +44,7 @@ public class FbShare : MonoBehaviour {
 
     void ShareNew()
     {
+        FacebookManager.OnLogin -= ShareNew;
         string linkAdd = "http://www.game-site.example/";
 
         FB.FeedShare(string.Empty,new System.Uri(linkAdd), "Fluffland Adventum", "I like this game!", "More about the game you can find here", null, string.Empty,GetFbCallbcakAfterLoginAndShare);

@@ -1,0 +1,88 @@
+// Issue 5: start-up, the cloud save and energy, run from the start.
+using System;
+using System.IO;
+using Xunit;
+
+public class StartupSaveEnergyTests : Fixture
+{
+    // A click of the start (a wired button) that the game runs without throwing.
+    static void Click(string target)
+    {
+        Assert.Equal("", Command("click " + target));
+    }
+
+    // Level 1 from the map (through the comics and the loader), leaving the level session open.
+    static void EnterLevelOne()
+    {
+        Click("NewMapController.ShowPrestartmenu 1");
+        Click("NewMapController.StartLevel");
+        Click("SimpleLoader.LoadLevel");
+        Assert.True(RunUntil(() => Scene == "TrainLevel"));
+    }
+
+    [Fact]
+    public void AStartRestoresTheSaveItWroteAndTakesOneEnergyForAnUnfinishedLevel()
+    {
+        Start();
+        Run(3);
+        Assert.True(File.Exists(Client.saveDataPath));
+        Command("gui Plus");
+        int gold = ProviderValue.GetGold();
+        EnterLevelOne();
+
+        Restart();
+        Run(3);
+
+        Assert.Equal("Menu", Scene);
+        var res = Find<ResourVisabler>();
+        Assert.Equal(gold.ToString(), res.GoldCount.text);
+        Assert.Equal("19/20", res.Energy.text);
+        Assert.True(ProviderValue.GameSessionIsFinished());
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void AGoldChangeUploadsTheSaveAndTheSameUserOnAnotherDeviceDownloadsIt()
+    {
+        Start();
+        Run(3);
+        Click("FacebookManager.LoginButton");
+        Assert.True(RunUntil(() => Scene == "Menu" && Client.inited && Find<ResourVisabler>() != null));
+        Command("gui Plus");
+        int gold = ProviderValue.GetGold();
+        Run(2);
+
+        Restart(NewFolder(), "second-device");
+        Run(3);
+        Assert.NotEqual(gold, ProviderValue.GetGold());
+        Click("FacebookManager.LoginButton");
+        Run(6);
+
+        Assert.Equal("Menu", Scene);
+        Assert.Equal(gold.ToString(), Find<ResourVisabler>().GoldCount.text);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void SpendingTheLastEnergyStartsTheRestoreScheduleAndItsNotification()
+    {
+        Start();
+        Run(3);
+        ProviderValue.MinusEnergy(ProviderValue.GetEnergy() - 1);
+        EnterLevelOne();
+
+        // Leaving a level through the pause menu costs one energy.
+        DateTime spent = DateTime.Now;
+        Click("GameProcessController.GoToMainMenu");
+        Assert.True(RunUntil(() => Scene == "Menu"));
+        Assert.True(RunUntil(() => !string.IsNullOrEmpty(ProviderValue.GetNotificationId("ENERGY_NOTIFICATION"))));
+
+        DateTime restore = ProviderValue.GetEnergyRestoreDataTime();
+        Assert.InRange(restore, spent.AddSeconds(20 * 600 - 1), DateTime.Now.AddSeconds(20 * 600));
+        Assert.Equal(restore.ToString(), ProviderValue.GetNotificationDate("ENERGY_NOTIFICATION"));
+        var res = Find<ResourVisabler>();
+        Assert.Equal("0/20", res.Energy.text);
+        Assert.Matches(@"^0\d:\d\d$", res.TimeResetValue.text);
+        AssertNoErrors();
+    }
+}
