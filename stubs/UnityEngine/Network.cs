@@ -69,6 +69,7 @@ namespace UnityEngine
 
         volatile bool finished;
         int failedAt = -1;
+        readonly int startFrame = Engine.frame;
         internal string error;
         internal byte[] bytes = new byte[0];
         internal long status;
@@ -133,10 +134,10 @@ namespace UnityEngine
             finished = true;
         }
 
-        // A request ends no sooner than the next frame, as in Unity (a failure too).
+        // A request ends no sooner than the next frame, as in Unity, however soon its answer, file or failure comes.
         internal bool done
         {
-            get { return finished || (failedAt >= 0 && Engine.frame > failedAt); }
+            get { return (finished || failedAt >= 0) && Engine.frame > startFrame; }
         }
 
         void ReadFile(string url)
