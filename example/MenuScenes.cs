@@ -37,6 +37,22 @@ public static class MenuScenes
         Make<StartScreen>("StartScreen");
     }
 
+    // The map's decorations: the idle gold image, a character acting now and then, scrolling water and
+    // fog, an animated UI sprite, and an editor-only marker that removes itself.
+    static void MakeDecorations(GameObject canvas)
+    {
+        Make<Animator>("GoldImg", canvas).gameObject.AddComponent<AnimPlayRandomFrame>();
+        Make<Animator>("MapChydik").gameObject.AddComponent<ActionTimer>();
+        var water = Make<MeshRenderer>("Water");
+        water.gameObject.AddComponent<TilingOffset>().myRenderer = water;
+        var fog = Make<MeshRenderer>("Fog");
+        var partic = fog.gameObject.AddComponent<TestPartic>();
+        partic.myRenderer = fog;
+        partic.thisMat = fog.material;
+        Make<tk2dUISpriteAnimator>("UiSprite", canvas);
+        Make<ZKWCryptoPlayerPrefs.DelAfterStart>("EditorMarker");
+    }
+
     // The daily reward kinds DailyRewardManager.InitRewards cycles through (0, 1, 0, 1, 2, 3 every six days).
     public static List<DailyRewardManager.RewardElement> DailyRewardList()
     {
@@ -59,6 +75,7 @@ public static class MenuScenes
         MakeShop(cam, canvas);
         MakeWheel(cam, canvas);
         Make<GUIMenu>("DebugMenu").gameObject.AddComponent<FlashGenerator>();
+        MakeDecorations(canvas);
 
         // The map scroll with its 14 parts and the level buttons "1".."5".
         var map = MakeUi("Map", canvas);
