@@ -135,6 +135,32 @@ public abstract class Fixture : IDisposable
         Assert.True(EngineHost.Exceptions.Count == 0, EngineHost.Exceptions.Count == 0 ? "" : EngineHost.Exceptions[0].ToString());
     }
 
+    // A touch at a world point, held for one frame.
+    protected static void TouchAt(TouchPhase phase, float x, float y)
+    {
+        EngineHost.SetTouches(new Touch(0, new Vector2(x, y), phase));
+        Frames(1);
+    }
+
+    // A data file's text, as the project's XmlSerializer classes write it.
+    protected static string Xml<T>(T data)
+    {
+        var writer = new StringWriter();
+        new System.Xml.Serialization.XmlSerializer(typeof(T)).Serialize(writer, data);
+        return writer.ToString();
+    }
+
+    // The board's piece in cell (v, h).
+    protected static ButtonInf PieceAt(int v, int h)
+    {
+        return GameProcessController.GetAllBtn.FirstOrDefault(b => b.MyPos.Vight == v && b.MyPos.Height == h);
+    }
+
+    protected static string Pos(ButtonInf b)
+    {
+        return b.MyPos.Vight + "," + b.MyPos.Height;
+    }
+
     public void Dispose()
     {
         Server.Dispose();

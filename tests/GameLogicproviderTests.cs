@@ -181,22 +181,8 @@ public class GameLogicproviderTests : Fixture
         Frames(3);
     }
 
-    static string Xml<T>(T data)
-    {
-        var writer = new StringWriter();
-        new XmlSerializer(typeof(T)).Serialize(writer, data);
-        return writer.ToString();
-    }
 
-    static ButtonInf PieceAt(int v, int h)
-    {
-        return GameProcessController.GetAllBtn.FirstOrDefault(b => b.MyPos.Vight == v && b.MyPos.Height == h);
-    }
 
-    static string Pos(ButtonInf b)
-    {
-        return b.MyPos.Vight + "," + b.MyPos.Height;
-    }
 
     static object Field(object target, string name)
     {

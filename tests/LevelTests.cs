@@ -272,17 +272,4 @@ public class LevelTests : Fixture
         Command("drag 5 1 7 1 7 3 5 3");
         Assert.True(RunUntil(() => game.WinPanel.activeSelf, 10));
     }
-
-    static void TouchAt(TouchPhase phase, float x, float y)
-    {
-        EngineHost.SetTouches(new Touch(0, new Vector2(x, y), phase));
-        Frames(1);
-    }
-
-    static string Xml<T>(T data)
-    {
-        var writer = new StringWriter();
-        new XmlSerializer(typeof(T)).Serialize(writer, data);
-        return writer.ToString();
-    }
 }

@@ -286,11 +286,4 @@ public class ToolsTests : Fixture
         Run(1);
         return game;
     }
-
-    static string Xml<T>(T data)
-    {
-        var writer = new StringWriter();
-        new XmlSerializer(typeof(T)).Serialize(writer, data);
-        return writer.ToString();
-    }
 }

@@ -139,27 +139,4 @@ public class TouchInputTests : Fixture
         Run(1);
         return game;
     }
-
-    static void TouchAt(TouchPhase phase, float x, float y)
-    {
-        EngineHost.SetTouches(new Touch(0, new Vector2(x, y), phase));
-        Frames(1);
-    }
-
-    static string Xml<T>(T data)
-    {
-        var writer = new StringWriter();
-        new XmlSerializer(typeof(T)).Serialize(writer, data);
-        return writer.ToString();
-    }
-
-    static ButtonInf PieceAt(int v, int h)
-    {
-        return GameProcessController.GetAllBtn.FirstOrDefault(b => b.MyPos.Vight == v && b.MyPos.Height == h);
-    }
-
-    static string Pos(ButtonInf b)
-    {
-        return b.MyPos.Vight + "," + b.MyPos.Height;
-    }
 }
