@@ -135,6 +135,61 @@ public abstract class Fixture : IDisposable
         Assert.True(EngineHost.Exceptions.Count == 0, EngineHost.Exceptions.Count == 0 ? "" : EngineHost.Exceptions[0].ToString());
     }
 
+    // Opens level "1" in scene "t1" with red character 0 on a board of 7 rows of 7 cells, top row first:
+    // r b g y pieces, . an empty cell, o a soft obstacle of 2 HP, c a crystal, R H V C red bombs of power 1
+    // (romb, horizontal, vertical, colour cube); walls are given as "V,H" cells; the task has 30 steps.
+    protected static void OpenLevel(string[] rows, string[] walls, int collectRed, int collectGreen)
+    {
+        var board = new BoardSetSerialization();
+        for (int k = 0; k < 7; k++)
+        {
+            for (int c = 0; c < 7; c++)
+            {
+                char ch = rows[k][c];
+                var cell = new ButtonSerialized { PosV = 1 + 2 * c, PosH = 13 - 2 * k, colors = ColorBtn.red, selectedState = StateBtn.normal };
+                if ("rbgy".IndexOf(ch) >= 0)
+                {
+                    cell.colors = new[] { ColorBtn.red, ColorBtn.blue, ColorBtn.green, ColorBtn.yellow }["rbgy".IndexOf(ch)];
+                }
+                else if (ch == '.')
+                {
+                    cell.colors = ColorBtn.black;
+                    cell.selectedState = StateBtn.Empty;
+                }
+                else if (ch == 'o' || ch == 'c')
+                {
+                    cell.colors = ch == 'o' ? ColorBtn.black : ColorBtn.crystal;
+                    cell.selectedState = StateBtn.obstracleMSoft;
+                    cell.ObstracleHP = ch == 'o' ? 2 : 1;
+                }
+                else
+                {
+                    cell.selectedState = StateBtn.colorBomb;
+                    cell.selectedTypeBomb = new[] { TypeBomb.RombBomb, TypeBomb.HorizontalBomb, TypeBomb.VerticalBomb, TypeBomb.ColorCubeBomb }["RHVC".IndexOf(ch)];
+                    cell.ObstracleHP = 1;
+                }
+                board.ButtonSet.Add(cell);
+            }
+        }
+        foreach (string wall in walls)
+        {
+            int[] p = wall.Split(',').Select(int.Parse).ToArray();
+            board.ButtonSet.Add(new ButtonSerialized { PosV = p[0], PosH = p[1], colors = ColorBtn.black, selectedState = p[1] % 2 == 0 ? StateBtn.obstracleV : StateBtn.obstracleH });
+        }
+        var task = new TaskSetSerialization();
+        task.TaskSet.Add(new TaskSerialized
+        {
+            _Step = 30, _ColR = collectRed, _ColG = collectGreen, _en = new[] { 0 }, _enProt = new[] { EnemyProtect.NoneProt }, _enWeak = new[] { EnemyWeakness.NoneWeak },
+            _enSpPower = new[] { EnemySpPower.pow5 }, _enStepToAction = new[] { 10 }, _enTypeEn = new[] { EnemyType.Vrag1 },
+            _chDrop = new[] { 25, 25, 25, 25 }, _nameLvl = "1", _typeLocation = LocationType.Meadow
+        });
+        EngineHost.RegisterPrefab("1", new TextAsset(Xml(board)));
+        EngineHost.RegisterPrefab("T1", new TextAsset(Xml(task)));
+        PlayerPrefs.SetString("LevelToLoad", "1");
+        PlayerPrefs.SetInt("MemberRed", 0);
+        SceneManager.LoadScene("t1");
+    }
+
     // A touch at a world point, held for one frame.
     protected static void TouchAt(TouchPhase phase, float x, float y)
     {

@@ -108,32 +108,7 @@ public class TouchInputTests : Fixture
     {
         Start();
         Run(3);
-        var board = new BoardSetSerialization();
-        for (int k = 0; k < 7; k++)
-        {
-            for (int c = 0; c < 7; c++)
-            {
-                ColorBtn colour = new[] { ColorBtn.red, ColorBtn.blue, ColorBtn.green, ColorBtn.yellow }["rbgy".IndexOf(Board[k][c])];
-                board.ButtonSet.Add(new ButtonSerialized { PosV = 1 + 2 * c, PosH = 13 - 2 * k, colors = colour, selectedState = StateBtn.normal });
-            }
-        }
-        foreach (string wall in walls)
-        {
-            int[] p = wall.Split(',').Select(int.Parse).ToArray();
-            board.ButtonSet.Add(new ButtonSerialized { PosV = p[0], PosH = p[1], colors = ColorBtn.black, selectedState = p[1] % 2 == 0 ? StateBtn.obstracleV : StateBtn.obstracleH });
-        }
-        var task = new TaskSetSerialization();
-        task.TaskSet.Add(new TaskSerialized
-        {
-            _Step = 30, _ColR = 10, _en = new[] { 0 }, _enProt = new[] { EnemyProtect.NoneProt }, _enWeak = new[] { EnemyWeakness.NoneWeak },
-            _enSpPower = new[] { EnemySpPower.pow5 }, _enStepToAction = new[] { 10 }, _enTypeEn = new[] { EnemyType.Vrag1 },
-            _chDrop = new[] { 25, 25, 25, 25 }, _nameLvl = "1", _typeLocation = LocationType.Meadow
-        });
-        EngineHost.RegisterPrefab("1", new TextAsset(Xml(board)));
-        EngineHost.RegisterPrefab("T1", new TextAsset(Xml(task)));
-        PlayerPrefs.SetString("LevelToLoad", "1");
-        PlayerPrefs.SetInt("MemberRed", 0);
-        SceneManager.LoadScene("t1");
+        OpenLevel(Board, walls, 10, 0);
         GameProcessController game = Find<GameProcessController>();
         Assert.True(RunUntil(() => game.GetCanSelect, 10));
         Run(1);
