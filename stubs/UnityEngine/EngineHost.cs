@@ -87,6 +87,12 @@ namespace UnityEngine
             Input.SetTouches(touches);
         }
 
+        // PlayerPrefs' keys and values, sorted by key.
+        public static SortedDictionary<string, string> PlayerPrefsContent()
+        {
+            return PlayerPrefs.Snapshot();
+        }
+
         public static void ClickGui(string label)
         {
             GUI.Click(label);

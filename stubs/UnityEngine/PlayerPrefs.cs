@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine's PlayerPrefs: a key-value store in memory, written by Save() to playerprefs.json in Application.persistentDataPath.
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -80,6 +82,25 @@ namespace UnityEngine
         {
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(Path.Combine(Application.persistentDataPath, FileName), JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true }));
+        }
+
+        // Every key with its value as text, sorted by key (for the host's `prefs` listing).
+        internal static SortedDictionary<string, string> Snapshot()
+        {
+            var result = new SortedDictionary<string, string>(StringComparer.Ordinal);
+            foreach (KeyValuePair<string, int> kv in store.ints)
+            {
+                result[kv.Key] = kv.Value.ToString(CultureInfo.InvariantCulture);
+            }
+            foreach (KeyValuePair<string, float> kv in store.floats)
+            {
+                result[kv.Key] = kv.Value.ToString(CultureInfo.InvariantCulture);
+            }
+            foreach (KeyValuePair<string, string> kv in store.strings)
+            {
+                result[kv.Key] = kv.Value;
+            }
+            return result;
         }
 
         internal static void Clear()
