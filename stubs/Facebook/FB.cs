@@ -25,7 +25,6 @@ namespace Facebook.Unity
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IGraphResult : IResult
@@ -34,7 +33,6 @@ namespace Facebook.Unity
 
     public interface IShareResult : IResult
     {
-        string PostId { get; }
     }
 
     public class AccessToken
@@ -43,13 +41,11 @@ namespace Facebook.Unity
 
         public string UserId { get; private set; }
         public string TokenString { get; private set; }
-        public IEnumerable<string> Permissions { get; private set; }
 
-        internal AccessToken(string userId, IEnumerable<string> permissions)
+        internal AccessToken(string userId)
         {
             UserId = userId;
             TokenString = "local-token-" + Guid.NewGuid().ToString("N");
-            Permissions = new List<string>(permissions ?? new string[0]);
         }
     }
 
@@ -60,8 +56,6 @@ namespace Facebook.Unity
         public string Error { get; set; }
         public string RawResult { get; set; }
         public bool Cancelled { get; set; }
-        public AccessToken AccessToken { get; set; }
-        public string PostId { get; set; }
 
         public static string Json(object value)
         {
@@ -121,8 +115,8 @@ namespace Facebook.Unity
             else
             {
                 IsLoggedIn = true;
-                AccessToken.CurrentAccessToken = new AccessToken(LocalUserId, permissions);
-                result = new FBResult { AccessToken = AccessToken.CurrentAccessToken, RawResult = FBResult.Json(new Dictionary<string, string> { { "user_id", LocalUserId }, { "access_token", AccessToken.CurrentAccessToken.TokenString } }) };
+                AccessToken.CurrentAccessToken = new AccessToken(LocalUserId);
+                result = new FBResult { RawResult = FBResult.Json(new Dictionary<string, string> { { "user_id", LocalUserId }, { "access_token", AccessToken.CurrentAccessToken.TokenString } }) };
             }
             if (callback != null)
             {
@@ -169,7 +163,7 @@ namespace Facebook.Unity
             {
                 Shares.Add(link == null ? string.Empty : link.ToString());
                 string postId = (LocalUserId ?? "0") + "_" + Shares.Count;
-                result = new FBResult { PostId = postId, RawResult = FBResult.Json(new Dictionary<string, string> { { "id", postId } }) };
+                result = new FBResult { RawResult = FBResult.Json(new Dictionary<string, string> { { "id", postId } }) };
             }
             if (callback != null)
             {

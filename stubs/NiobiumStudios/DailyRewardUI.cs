@@ -30,8 +30,6 @@ namespace NiobiumStudios
         public Image imageReward;
         public GameObject shines;
 
-        public bool Shining { get; private set; }
-
         public void Initialize()
         {
             var texts = new List<Text>();
@@ -68,7 +66,7 @@ namespace NiobiumStudios
             }
             if (textReward != null && reward != null)
             {
-                textReward.text = reward.reward > 0 ? (showRewardName ? reward.reward + " " + reward.unit : reward.reward.ToString()) : reward.unit;
+                textReward.text = showRewardName || reward.reward <= 0 ? reward.ToString() : reward.reward.ToString();
             }
             if (textState != null)
             {
@@ -84,10 +82,9 @@ namespace NiobiumStudios
             }
         }
 
-        // Marks the cell as a highlighted one (every sixth day in the project) and shows its shines object if it has one.
+        // Highlights the cell (every sixth day in the project): shows its shines object if it has one.
         public void SetShines()
         {
-            Shining = true;
             if (shines != null)
             {
                 shines.SetActive(true);

@@ -22,83 +22,76 @@ public class OneSignal : MonoBehaviour
         Notification
     }
 
+    // No notification is ever received, so the builder keeps nothing it is given.
     public class UnityBuilder
     {
-        internal string appID;
-        internal NotificationReceived notificationReceivedDelegate;
-        internal Dictionary<string, bool> iOSSettings;
-
         public UnityBuilder HandleNotificationReceived(NotificationReceived inNotificationReceivedDelegate)
         {
-            notificationReceivedDelegate = inNotificationReceivedDelegate;
             return this;
         }
 
         public UnityBuilder Settings(Dictionary<string, bool> settings)
         {
-            iOSSettings = settings;
             return this;
         }
 
         public void EndInit()
         {
-            builder = this;
-            PlayerId = Guid.NewGuid().ToString();
+            playerId = Guid.NewGuid().ToString();
             pushToken = "local-push-token-" + Guid.NewGuid().ToString("N");
             var waiting = new List<IdsAvailableCallback>(idsWaiting);
             idsWaiting.Clear();
             foreach (IdsAvailableCallback callback in waiting)
             {
-                callback(PlayerId, pushToken);
+                callback(playerId, pushToken);
             }
         }
     }
 
-    // Host surface: every posted notification (a copy holding its new "id"), and this device's player id once initialized.
+    // Host surface: every posted notification (a copy holding its new "id").
     public static readonly List<Dictionary<string, object>> Scheduled = new List<Dictionary<string, object>>();
-    public static string PlayerId { get; private set; }
 
     public static OSInFocusDisplayOption inFocusDisplayType { get; set; }
 
-    static UnityBuilder builder;
+    // Set by EndInit: null until OneSignal is initialized.
+    static string playerId;
     static string pushToken;
     static readonly List<IdsAvailableCallback> idsWaiting = new List<IdsAvailableCallback>();
 
     internal static void ResetStandIn()
     {
         Scheduled.Clear();
-        PlayerId = null;
+        playerId = null;
         inFocusDisplayType = OSInFocusDisplayOption.InAppAlert;
-        builder = null;
         pushToken = null;
         idsWaiting.Clear();
     }
 
     public static UnityBuilder StartInit(string appID, string googleProjectNumber = null)
     {
-        return new UnityBuilder { appID = appID };
+        return new UnityBuilder();
     }
 
     // Answers at once when initialized; before EndInit the callback waits for it, as the SDK does.
     public static void IdsAvailable(IdsAvailableCallback inIdsAvailableDelegate)
     {
-        if (builder == null)
+        if (playerId == null)
         {
             idsWaiting.Add(inIdsAvailableDelegate);
         }
         else
         {
-            inIdsAvailableDelegate(PlayerId, pushToken);
+            inIdsAvailableDelegate(playerId, pushToken);
         }
     }
 
     public static void PostNotification(Dictionary<string, object> data, OnPostNotificationSuccess inOnPostNotificationSuccess, OnPostNotificationFailure inOnPostNotificationFailure)
     {
-        if (builder == null || data == null)
+        if (playerId == null || data == null)
         {
             if (inOnPostNotificationFailure != null)
             {
-                inOnPostNotificationFailure(new Dictionary<string, object> { { "errors", new List<object> { builder == null ? "OneSignal is not initialized" : "No notification data" } } });
+                inOnPostNotificationFailure(new Dictionary<string, object> { { "errors", new List<object> { playerId == null ? "OneSignal is not initialized" : "No notification data" } } });
             }
             return;
         }

@@ -122,7 +122,7 @@ namespace SaveServer
             context.Response.Close();
         }
 
-        // The bytes of the form field "data" (a multipart file part, or a urlencoded field), null if there is none.
+        // The bytes of the multipart form field "data" (the file part WWWForm.AddBinaryData sends), null if there is none.
         static byte[] ReadDataField(HttpListenerRequest request)
         {
             byte[] raw;
@@ -132,11 +132,6 @@ namespace SaveServer
                 raw = buffer.ToArray();
             }
             string type = request.ContentType ?? string.Empty;
-            if (type.StartsWith("application/x-www-form-urlencoded", StringComparison.OrdinalIgnoreCase))
-            {
-                string value = System.Web.HttpUtility.ParseQueryString(Encoding.UTF8.GetString(raw))["data"];
-                return value == null ? null : Encoding.UTF8.GetBytes(value);
-            }
             int b = type.IndexOf("boundary=", StringComparison.OrdinalIgnoreCase);
             if (b < 0)
             {

@@ -54,7 +54,7 @@ namespace SimpleJSON
             get { return 0; }
         }
 
-        public virtual double AsDouble
+        internal virtual double AsDouble
         {
             get
             {
@@ -160,11 +160,6 @@ namespace SimpleJSON
                 return aKey != null && members.TryGetValue(aKey, out node) ? node : Empty;
             }
         }
-
-        public override int Count
-        {
-            get { return members.Count; }
-        }
     }
 
     // A string, number or bool, kept as its text (numbers as written, bools as "true"/"false").
@@ -184,7 +179,7 @@ namespace SimpleJSON
             get { return text; }
         }
 
-        public override double AsDouble
+        internal override double AsDouble
         {
             get { return isBool ? (text == "true" ? 1.0 : 0.0) : base.AsDouble; }
         }

@@ -69,36 +69,32 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; private set; }
-        public ProductType type { get; private set; }
 
-        public ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
     }
 
     public class Product
     {
         public ProductDefinition definition { get; private set; }
-        public bool availableToPurchase { get; private set; }
-        public string transactionID { get; internal set; }
+
+        // Every product the builder registered can be bought.
+        public bool availableToPurchase
+        {
+            get { return true; }
+        }
 
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            availableToPurchase = true;
         }
     }
 
     public class ProductCollection
     {
         readonly List<Product> list = new List<Product>();
-
-        public Product[] all
-        {
-            get { return list.ToArray(); }
-        }
 
         internal void Add(Product product)
         {
@@ -134,7 +130,7 @@ namespace UnityEngine.Purchasing
         {
             if (!products.Exists(p => p.id == id))
             {
-                products.Add(new ProductDefinition(id, type));
+                products.Add(new ProductDefinition(id));
             }
             return this;
         }
@@ -177,7 +173,6 @@ namespace UnityEngine.Purchasing
         {
             readonly IStoreListener listener;
             readonly ProductCollection collection = new ProductCollection();
-            int transactions;
 
             public LocalStore(IStoreListener listener)
             {
@@ -201,7 +196,6 @@ namespace UnityEngine.Purchasing
                 }
                 else
                 {
-                    product.transactionID = "local-" + (++transactions);
                     listener.ProcessPurchase(new PurchaseEventArgs(product));
                 }
             }

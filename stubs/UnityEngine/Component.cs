@@ -50,13 +50,9 @@ namespace UnityEngine
         {
             for (Transform t = transform; t != null; t = t.parent)
             {
-                if (t.gameObject.activeInHierarchy)
+                if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent(typeof(T)) is T found)
                 {
-                    Component found = t.gameObject.GetComponent(typeof(T));
-                    if (found != null)
-                    {
-                        return (T)(object)found;
-                    }
+                    return found;
                 }
             }
             return default(T);

@@ -23,23 +23,10 @@ namespace UnityEngine
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    // The scheduler asks keepWaiting each frame (Unity's IEnumerator side of it is never used).
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public void Reset()
-        {
-        }
     }
 
     public class AsyncOperation : YieldInstruction
@@ -87,8 +74,6 @@ namespace UnityEngine
     // A running coroutine; the scheduler keeps every live one in Engine.coroutines, in start order.
     public sealed class Coroutine : YieldInstruction
     {
-        const double Epsilon = 1e-5;
-
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal string methodName;
@@ -164,7 +149,7 @@ namespace UnityEngine
             {
                 resumeTime = Engine.time + ((WaitForSeconds)waitFor).seconds;
             }
-            else if (waitFor is IEnumerator && !(waitFor is CustomYieldInstruction))
+            else if (waitFor is IEnumerator)
             {
                 waitFor = Start(owner, (IEnumerator)waitFor, null);
             }
@@ -203,7 +188,7 @@ namespace UnityEngine
             }
             if (waitFor is WaitForSeconds)
             {
-                return Engine.time >= resumeTime - Epsilon;
+                return Engine.time >= resumeTime - Engine.TimeEpsilon;
             }
             if (waitFor is AsyncOperation)
             {

@@ -29,11 +29,6 @@ namespace UnityEngine
             get { return exceptions; }
         }
 
-        public static int FrameCount
-        {
-            get { return Engine.frame; }
-        }
-
         // Set by Application.Quit().
         public static bool QuitRequested { get; internal set; }
 

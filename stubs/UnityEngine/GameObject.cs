@@ -57,26 +57,7 @@ namespace UnityEngine
             }
         }
 
-        // A part of a prefab (EngineHost.NewPrefab): never updated, never found, gets no lifecycle calls.
-        internal bool IsPrefab
-        {
-            get { return Root.prefabRoot; }
-        }
-
-        internal GameObject Root
-        {
-            get
-            {
-                Transform t = transformValue;
-                while (t.parent != null)
-                {
-                    t = t.parent;
-                }
-                return t.gameObject;
-            }
-        }
-
-        // Active in a scene and alive: the state in which behaviours get their callbacks.
+        // Active in a scene and alive: the state in which behaviours get their callbacks (never for a part of a prefab).
         internal bool IsLive
         {
             get
@@ -120,15 +101,11 @@ namespace UnityEngine
             {
                 return UseRectTransform();
             }
-            foreach (object attribute in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                RequireComponent require = (RequireComponent)attribute;
-                foreach (Type required in new Type[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                if (GetComponent(require.m_Type0) == null)
                 {
-                    if (required != null && GetComponent(required) == null)
-                    {
-                        AddComponent(required);
-                    }
+                    AddComponent(require.m_Type0);
                 }
             }
             Component component = (Component)Activator.CreateInstance(componentType, true);
@@ -144,14 +121,12 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            Component found = GetComponent(typeof(T));
-            return found == null ? default(T) : (T)(object)found;
+            return GetComponent(typeof(T)) is T found ? found : default(T);
         }
 
         public T GetComponentInChildren<T>()
         {
-            Component found = transformValue.FindInChildren(typeof(T));
-            return found == null ? default(T) : (T)(object)found;
+            return transformValue.FindInChildren(typeof(T)) is T found ? found : default(T);
         }
 
         internal Component GetComponent(Type type)

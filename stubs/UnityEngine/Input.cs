@@ -12,6 +12,7 @@ namespace UnityEngine
         Canceled = 4
     }
 
+    // A touch as the host gives it; deltaPosition and deltaTime stay zero.
     public struct Touch
     {
         public Touch(int fingerId, Vector2 position, TouchPhase phase)
@@ -19,19 +20,17 @@ namespace UnityEngine
             this.fingerId = fingerId;
             this.position = position;
             this.phase = phase;
-            deltaPosition = new Vector2(0f, 0f);
-            deltaTime = 0f;
         }
 
-        public int fingerId { get; set; }
+        public int fingerId { get; }
 
-        public Vector2 position { get; set; }
+        public Vector2 position { get; }
 
-        public Vector2 deltaPosition { get; set; }
+        public Vector2 deltaPosition { get; }
 
-        public float deltaTime { get; set; }
+        public float deltaTime { get; }
 
-        public TouchPhase phase { get; set; }
+        public TouchPhase phase { get; }
     }
 
     public class Input

@@ -22,11 +22,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            GameObject source = original as GameObject;
-            if (original is Component)
-            {
-                source = ((Component)original).gameObject;
-            }
+            GameObject source = Object.GameObjectOf(original);
             if (source == null)
             {
                 Object copy = (Object)CloneShallow(original);

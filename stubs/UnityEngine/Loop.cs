@@ -93,6 +93,9 @@ namespace UnityEngine
     {
         internal const double FrameSeconds = 1.0 / 60.0;
 
+        // Tolerance when a due time (WaitForSeconds, Invoke, Destroy with a delay) is compared with the clock.
+        internal const double TimeEpsilon = 1e-5;
+
         internal sealed class PendingInvoke
         {
             internal MonoBehaviour owner;
@@ -194,17 +197,31 @@ namespace UnityEngine
             Debug.Write(e.GetType().FullName + ": " + e.Message + "\n" + e.StackTrace, true);
         }
 
-        // Calls a message method; an exception is logged and the loop goes on, as in Unity.
+        // Calls a message method (nothing when the type has none); an exception is logged and the loop goes on, as in Unity.
         internal static object Call(MonoBehaviour target, MethodInfo method)
         {
+            if (method == null)
+            {
+                return null;
+            }
             try
             {
                 return method.Invoke(target, null);
             }
             catch (TargetInvocationException e)
             {
-                LogException(e.InnerException);
+                LogException(e);
                 return null;
+            }
+        }
+
+        // OnDisable for a behaviour that was enabled.
+        static void Disable(MonoBehaviour mb)
+        {
+            if (mb.enabledState)
+            {
+                mb.enabledState = false;
+                Call(mb, Messages.Of(mb.GetType()).OnDisable);
             }
         }
 
@@ -229,38 +246,21 @@ namespace UnityEngine
                     if (!mb.awoken)
                     {
                         mb.awoken = true;
-                        if (m.Awake != null)
-                        {
-                            Call(mb, m.Awake);
-                        }
+                        Call(mb, m.Awake);
                     }
                     if (go.IsLive && mb.enabledValue && !mb.enabledState && !mb.destroyed)
                     {
                         mb.enabledState = true;
-                        if (m.OnEnable != null)
-                        {
-                            Call(mb, m.OnEnable);
-                        }
+                        Call(mb, m.OnEnable);
                     }
-                    else if (!mb.enabledValue && mb.enabledState)
+                    else if (!mb.enabledValue)
                     {
-                        mb.enabledState = false;
-                        if (m.OnDisable != null)
-                        {
-                            Call(mb, m.OnDisable);
-                        }
+                        Disable(mb);
                     }
                 }
                 else
                 {
-                    if (mb.enabledState)
-                    {
-                        mb.enabledState = false;
-                        if (m.OnDisable != null)
-                        {
-                            Call(mb, m.OnDisable);
-                        }
-                    }
+                    Disable(mb);
                     Coroutine.Stop(mb, null);
                 }
             }
@@ -309,17 +309,9 @@ namespace UnityEngine
             else if (component != null)
             {
                 MonoBehaviour mb = component as MonoBehaviour;
-                if (mb != null && mb.enabledState)
-                {
-                    mb.enabledState = false;
-                    MethodInfo onDisable = Messages.Of(mb.GetType()).OnDisable;
-                    if (onDisable != null)
-                    {
-                        Call(mb, onDisable);
-                    }
-                }
                 if (mb != null)
                 {
+                    Disable(mb);
                     Coroutine.Stop(mb, null);
                 }
                 component.destroyed = true;
@@ -379,21 +371,14 @@ namespace UnityEngine
                     if (mb.enabledState && !mb.started && mb.gameObject.IsLive)
                     {
                         mb.started = true;
-                        MethodInfo start = Messages.Of(mb.GetType()).Start;
-                        if (start != null)
-                        {
-                            object result = Call(mb, start);
-                            if (result is System.Collections.IEnumerator)
-                            {
-                                Coroutine.Start(mb, (System.Collections.IEnumerator)result, null);
-                            }
-                        }
+                        // A Start that returns IEnumerator runs as a coroutine.
+                        Coroutine.Start(mb, Call(mb, Messages.Of(mb.GetType()).Start) as System.Collections.IEnumerator, null);
                     }
                 }
-                CallEach(behaviours, "Update");
+                CallEach(behaviours, m => m.Update);
                 foreach (PendingInvoke invoke in invokes.ToArray())
                 {
-                    if (time >= invoke.due - 1e-5)
+                    if (time >= invoke.due - TimeEpsilon)
                     {
                         invokes.Remove(invoke);
                         if (!Object.IsNull(invoke.owner))
@@ -409,8 +394,8 @@ namespace UnityEngine
                         co.Step();
                     }
                 }
-                CallEach(LiveBehaviours(), "LateUpdate");
-                CallEach(LiveBehaviours(), "OnGUI");
+                CallEach(LiveBehaviours(), m => m.LateUpdate);
+                CallEach(LiveBehaviours(), m => m.OnGUI);
                 inEndOfFrame = true;
                 foreach (Coroutine co in coroutines.ToArray())
                 {
@@ -433,7 +418,7 @@ namespace UnityEngine
         {
             foreach (PendingDestroy d in destroys.ToArray())
             {
-                if (d.due <= time + 1e-5)
+                if (d.due <= time + TimeEpsilon)
                 {
                     destroys.Remove(d);
                     DestroyNow(d.target);
@@ -458,19 +443,13 @@ namespace UnityEngine
             return list;
         }
 
-        static void CallEach(List<MonoBehaviour> behaviours, string message)
+        static void CallEach(List<MonoBehaviour> behaviours, Func<Messages, MethodInfo> message)
         {
             foreach (MonoBehaviour mb in behaviours)
             {
-                if (!mb.enabledState || !mb.started || mb.destroyed || !mb.gameObject.IsLive)
+                if (mb.enabledState && mb.started && !mb.destroyed && mb.gameObject.IsLive)
                 {
-                    continue;
-                }
-                Messages m = Messages.Of(mb.GetType());
-                MethodInfo method = message == "Update" ? m.Update : (message == "LateUpdate" ? m.LateUpdate : m.OnGUI);
-                if (method != null)
-                {
-                    Call(mb, method);
+                    Call(mb, message(Messages.Of(mb.GetType())));
                 }
             }
         }

@@ -102,22 +102,10 @@ namespace UnityEngine
         }
     }
 
+    // Rotations are not kept (Instantiate places copies by position only); src names only identity.
     public struct Quaternion
     {
-        public float x;
-        public float y;
-        public float z;
-        public float w;
-
-        public Quaternion(float x, float y, float z, float w)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = w;
-        }
-
-        public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+        public static Quaternion identity { get { return new Quaternion(); } }
     }
 
     public struct Color

@@ -18,15 +18,10 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine(methodName, null, false);
+            return StartCoroutine(methodName, null);
         }
 
         public Coroutine StartCoroutine(string methodName, object value)
-        {
-            return StartCoroutine(methodName, value, true);
-        }
-
-        Coroutine StartCoroutine(string methodName, object value, bool hasValue)
         {
             MethodInfo method = Messages.FindMethod(GetType(), methodName);
             if (method == null || !typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
@@ -34,7 +29,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            object[] args = method.GetParameters().Length == 0 ? new object[0] : new object[] { hasValue ? value : null };
+            object[] args = method.GetParameters().Length == 0 ? new object[0] : new object[] { value };
             if (!Coroutine.CanStart(this))
             {
                 return null;
@@ -46,7 +41,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Engine.LogException(e.InnerException);
+                Engine.LogException(e);
                 return null;
             }
             return Coroutine.Start(this, routine, methodName);

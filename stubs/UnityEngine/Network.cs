@@ -21,42 +21,20 @@ namespace UnityEngine
 
         readonly List<Part> parts = new List<Part>();
 
-        public void AddField(string fieldName, string value)
-        {
-            parts.Add(new Part { name = fieldName, data = Encoding.UTF8.GetBytes(value ?? "") });
-        }
-
         public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
         {
             parts.Add(new Part { name = fieldName, data = contents, fileName = fileName, mimeType = mimeType });
         }
 
-        // multipart/form-data when there is binary data, as Unity sends it; url-encoded fields otherwise.
+        // multipart/form-data with a file part for each, as Unity sends binary data.
         internal HttpContent ToContent()
         {
-            bool binary = parts.Exists(p => p.fileName != null);
-            if (!binary)
-            {
-                List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-                foreach (Part p in parts)
-                {
-                    fields.Add(new KeyValuePair<string, string>(p.name, Encoding.UTF8.GetString(p.data)));
-                }
-                return new FormUrlEncodedContent(fields);
-            }
             MultipartFormDataContent content = new MultipartFormDataContent();
             foreach (Part p in parts)
             {
                 ByteArrayContent part = new ByteArrayContent(p.data ?? new byte[0]);
-                if (p.fileName != null)
-                {
-                    part.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(p.mimeType ?? "application/octet-stream");
-                    content.Add(part, p.name, Path.GetFileName(p.fileName));
-                }
-                else
-                {
-                    content.Add(part, p.name);
-                }
+                part.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(p.mimeType ?? "application/octet-stream");
+                content.Add(part, p.name, Path.GetFileName(p.fileName));
             }
             return content;
         }
@@ -68,7 +46,6 @@ namespace UnityEngine
         static readonly HttpClient Client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(30) };
 
         volatile bool finished;
-        int failedAt = -1;
         readonly int startFrame = Engine.frame;
         internal string error;
         internal byte[] bytes = new byte[0];
@@ -137,7 +114,7 @@ namespace UnityEngine
         // A request ends no sooner than the next frame, as in Unity, however soon its answer, file or failure comes.
         internal bool done
         {
-            get { return (finished || failedAt >= 0) && Engine.frame > startFrame; }
+            get { return finished && Engine.frame > startFrame; }
         }
 
         void ReadFile(string url)
@@ -169,7 +146,7 @@ namespace UnityEngine
         {
             networkError = true;
             error = message;
-            failedAt = Engine.frame;
+            finished = true;
         }
     }
 

@@ -98,13 +98,15 @@ namespace UnityEngine
             Engine.DestroyNow(obj);
         }
 
+        // The object itself, or the GameObject a component is on; null for anything else.
+        internal static GameObject GameObjectOf(Object o)
+        {
+            return o is Component component ? component.gameObject : o as GameObject;
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject;
-            if (target is Component)
-            {
-                go = ((Component)target).gameObject;
-            }
+            GameObject go = GameObjectOf(target);
             if (IsNull(go))
             {
                 return;

@@ -13,35 +13,20 @@ namespace UnityEngine
     {
     }
 
-    public class BoxCollider2D : Collider
-    {
-    }
-
+    // Every ray looks along +z (Camera.ScreenPointToRay makes them so).
     public struct Ray
     {
-        public Ray(Vector3 origin, Vector3 direction)
+        internal readonly Vector3 origin;
+
+        internal Ray(Vector3 origin)
         {
             this.origin = origin;
-            this.direction = direction;
         }
-
-        public Vector3 origin { get; set; }
-
-        public Vector3 direction { get; set; }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-
-        public Vector3 point { get; internal set; }
-
-        public float distance { get; internal set; }
-
-        public Transform transform
-        {
-            get { return collider == null ? null : collider.transform; }
-        }
     }
 
     public class Physics
@@ -49,7 +34,6 @@ namespace UnityEngine
         // The nearest (lowest z) enabled collider on an active object whose box contains the ray's (x, y).
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
-            hitInfo = new RaycastHit();
             Collider best = null;
             float bestZ = 0f;
             foreach (Object o in Engine.FindActive(typeof(Collider)))
@@ -70,14 +54,8 @@ namespace UnityEngine
                     bestZ = p.z;
                 }
             }
-            if (best == null)
-            {
-                return false;
-            }
-            hitInfo.collider = best;
-            hitInfo.point = new Vector3(ray.origin.x, ray.origin.y, bestZ);
-            hitInfo.distance = System.Math.Max(0f, bestZ - ray.origin.z);
-            return true;
+            hitInfo = new RaycastHit { collider = best };
+            return best != null;
         }
     }
 }

@@ -39,26 +39,22 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue)
         {
-            int value;
-            return store.ints.TryGetValue(key, out value) ? value : defaultValue;
+            return store.ints.GetValueOrDefault(key, defaultValue);
         }
 
         public static void SetInt(string key, int value)
         {
-            DeleteKey(key);
-            store.ints[key] = value;
+            Set(store.ints, key, value);
         }
 
         public static float GetFloat(string key)
         {
-            float value;
-            return store.floats.TryGetValue(key, out value) ? value : 0f;
+            return store.floats.GetValueOrDefault(key, 0f);
         }
 
         public static void SetFloat(string key, float value)
         {
-            DeleteKey(key);
-            store.floats[key] = value;
+            Set(store.floats, key, value);
         }
 
         public static string GetString(string key)
@@ -68,14 +64,19 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue)
         {
-            string value;
-            return store.strings.TryGetValue(key, out value) ? value : defaultValue;
+            return store.strings.GetValueOrDefault(key, defaultValue);
         }
 
         public static void SetString(string key, string value)
         {
+            Set(store.strings, key, value);
+        }
+
+        // A key holds one type at a time: setting it drops a value of another type.
+        static void Set<T>(Dictionary<string, T> values, string key, T value)
+        {
             DeleteKey(key);
-            store.strings[key] = value;
+            values[key] = value;
         }
 
         public static void Save()

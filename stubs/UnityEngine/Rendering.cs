@@ -12,8 +12,6 @@ namespace UnityEngine
     {
         Material materialValue;
 
-        public bool enabled { get; set; } = true;
-
         public int sortingOrder { get; set; }
 
         public Material material
@@ -86,7 +84,7 @@ namespace UnityEngine
         // Orthographic, screen point == world point: the ray starts at (x, y) on the camera's plane and looks along +z.
         public Ray ScreenPointToRay(Vector3 pos)
         {
-            return new Ray(new Vector3(pos.x, pos.y, transform.position.z), new Vector3(0f, 0f, 1f));
+            return new Ray(new Vector3(pos.x, pos.y, transform.position.z));
         }
     }
 }

@@ -94,26 +94,18 @@ namespace UnityEngine.UI
         {
         }
 
-        ButtonClickedEvent clicked = new ButtonClickedEvent();
+        readonly ButtonClickedEvent clicked = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick
         {
             get { return clicked; }
-            set { clicked = value; }
         }
     }
 
     public class Slider : Selectable
     {
-        float minimum;
         float maximum = 1f;
         float current;
-
-        public float minValue
-        {
-            get { return minimum; }
-            set { minimum = value; this.value = current; }
-        }
 
         public float maxValue
         {
@@ -121,11 +113,11 @@ namespace UnityEngine.UI
             set { maximum = value; this.value = current; }
         }
 
-        // Clamped to [minValue, maxValue], as Unity does.
+        // Clamped to [0, maxValue] (minValue stays 0), as Unity does.
         public float value
         {
             get { return current; }
-            set { current = Math.Min(Math.Max(value, minimum), maximum); }
+            set { current = Math.Min(Math.Max(value, 0f), maximum); }
         }
     }
 

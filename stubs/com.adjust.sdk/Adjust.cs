@@ -72,9 +72,6 @@ namespace com.adjust.sdk
 
     public class AdjustEventSuccess
     {
-        public string EventToken { get; set; }
-        public string Message { get; set; }
-        public string Timestamp { get; set; }
     }
 
     public class Adjust : MonoBehaviour
@@ -117,7 +114,7 @@ namespace com.adjust.sdk
             config.Log(AdjustLogLevel.Info, "Event tracked: " + adjustEvent.eventToken);
             if (config.eventSuccessDelegate != null)
             {
-                config.eventSuccessDelegate(new AdjustEventSuccess { EventToken = adjustEvent.eventToken, Message = "Event tracked", Timestamp = DateTime.UtcNow.ToString("O") });
+                config.eventSuccessDelegate(new AdjustEventSuccess());
             }
         }
     }

@@ -1,10 +1,8 @@
-// Stand-in for 2D Toolkit's tk2dSpriteAnimator: keeps the clip clock that LateUpdate advances (no sprites are drawn).
+// Stand-in for 2D Toolkit's tk2dSpriteAnimator: LateUpdate advances the animation, which has nothing to draw.
 using UnityEngine;
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
-    public float ClipTimeSeconds { get; private set; }
-
     public virtual void LateUpdate()
     {
         UpdateAnimation(Time.deltaTime);
@@ -12,6 +10,5 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
     public void UpdateAnimation(float deltaTime)
     {
-        ClipTimeSeconds += deltaTime;
     }
 }
