@@ -30,7 +30,6 @@ public static class Game
         Facebook.Unity.FB.LocalUserName = FacebookUserName;
         Prefabs.Register();
         LevelScene.RegisterPrefabs();
-        HouseScene.RegisterPrefabs();
     }
 
     // Configures and opens the start scene (scene 0).

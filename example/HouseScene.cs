@@ -8,11 +8,6 @@ using static SceneKit;
 
 public static class HouseScene
 {
-    // UpgreadChudikAnim is registered by Prefabs (example/Prefabs.cs); the House has no prefab of its own.
-    public static void RegisterPrefabs()
-    {
-    }
-
     public static void Build()
     {
         // Camera.main with the components the House asks of it (wired below, activated last).
@@ -20,12 +15,7 @@ public static class HouseScene
         cam.SetActive(false);
         cam.transform.position = new Vector3(0f, 0f, -10f);
         cam.AddComponent<Camera>().orthographicSize = 15.6f;
-        cam.AddComponent<AudioListener>();
-        AudioControl audio = LevelScene.MakeAudio(cam);
-        AudioOptions options = cam.AddComponent<AudioOptions>();
-        options.myLisener = cam.GetComponent<AudioListener>();
-        options.soundSources = new[] { audio.MainCource, audio.UiSource, audio.UiSourcePanel, audio.SpinSource, audio.EnemySource };
-        options.myMusicSource = audio.FonSource;
+        MakeAudio(cam);
         ShopManager shop = cam.AddComponent<ShopManager>();
         PreloadLevel preload = cam.AddComponent<PreloadLevel>();
         HouseInfoChudik house = cam.AddComponent<HouseInfoChudik>();

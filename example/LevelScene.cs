@@ -80,11 +80,6 @@ public static class LevelScene
 
     public static void Build(string sceneName)
     {
-        GameObject registered = Load("ButtonInf");
-        if (registered == null || registered.GetComponent<ButtonInf>() == null)
-        {
-            RegisterPrefabs();
-        }
         var roots = new List<GameObject>();
 
         // UI: one canvas (tag "Canvas") whose Animator is GameProcessController.UIAnim.
@@ -227,12 +222,7 @@ public static class LevelScene
         Camera camera = cam.AddComponent<Camera>();
         camera.orthographicSize = 15.6f;
         cam.AddComponent<Kostil>();
-        cam.AddComponent<AudioListener>();
         AudioControl audio = MakeAudio(cam);
-        AudioOptions options = cam.AddComponent<AudioOptions>();
-        options.myLisener = cam.GetComponent<AudioListener>();
-        options.soundSources = new[] { audio.MainCource, audio.UiSource, audio.UiSourcePanel, audio.SpinSource, audio.EnemySource };
-        options.myMusicSource = audio.FonSource;
         AnimatorController animCtrl = cam.AddComponent<AnimatorController>();
         Set(animCtrl, "myAudioController", audio);
         GameFieldResourseVisabler fieldRes = cam.AddComponent<GameFieldResourseVisabler>();
@@ -319,31 +309,6 @@ public static class LevelScene
         }
     }
 
-    // Camera.main's AudioControl, its six sources on children and blank clips (arrays as long as the code indexes them).
-    public static AudioControl MakeAudio(GameObject cam)
-    {
-        AudioControl audio = cam.AddComponent<AudioControl>();
-        audio.MainCource = Make<AudioSource>("MainCource", cam);
-        audio.UiSource = Make<AudioSource>("UiSource", cam);
-        audio.UiSourcePanel = Make<AudioSource>("UiSourcePanel", cam);
-        audio.FonSource = Make<AudioSource>("FonSource", cam);
-        audio.SpinSource = Make<AudioSource>("SpinSource", cam);
-        audio.EnemySource = Make<AudioSource>("EnemySource", cam);
-        audio.FruitSelectAudio = Clips(10, "FruitSelect");
-        audio.MushromSelectAudio = Clips(10, "MushromSelect");
-        audio.MeowAudio = Clips(3, "Meow");
-        audio.EnemyAngryAfterDamage = Clips(3, "EnemyAngry");
-        audio.OpnPanleSounds = Clips(2, "OpnPanel");
-        foreach (FieldInfo f in typeof(AudioControl).GetFields())
-        {
-            if (f.FieldType == typeof(AudioClip))
-            {
-                f.SetValue(audio, Clip(f.Name));
-            }
-        }
-        return audio;
-    }
-
     // A ResourVisabler on go whose texts sit under panel.
     public static ResourVisabler MakeResourVisabler(GameObject go, GameObject panel)
     {
@@ -391,7 +356,7 @@ public static class LevelScene
     static GameObject LabelButton(LocalizationUI loc, string name, GameObject parent, string key)
     {
         Button b = MakeButton(name, parent, key);
-        loc.myTexts.Add(b.transform.GetChild(0).GetComponent<Text>());
+        loc.myTexts.Add(SceneKit.Label(b));
         return b.gameObject;
     }
 

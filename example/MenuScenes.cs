@@ -202,47 +202,10 @@ public static class MenuScenes
     {
         var cam = Make("Main Camera", null, "MainCamera");
         cam.AddComponent<Camera>();
-        var listener = cam.AddComponent<AudioListener>();
-        var audio = cam.AddComponent<AudioControl>();
-        audio.MainCource = Source("MainSource", cam);
-        audio.UiSource = Source("UiSource", cam);
-        audio.UiSourcePanel = Source("UiSourcePanel", cam);
-        audio.FonSource = Source("MusicSource", cam);
-        audio.SpinSource = Source("SpinSource", cam);
-        audio.EnemySource = Source("EnemySource", cam);
+        var audio = MakeAudio(cam);
         audio.FonSource.clip = Clip("Music");
         audio.FonSource.loop = true;
-        audio.FruitSelectAudio = Clips(10, "FruitSelect");
-        audio.MushromSelectAudio = Clips(10, "MushromSelect");
-        audio.MeowAudio = Clips(3, "Meow");
-        audio.EnemyAngryAfterDamage = Clips(3, "EnemyAngry");
-        audio.OpnPanleSounds = Clips(2, "OpenPanel");
-        audio.HideTaskClip = Clip("HideTask");
-        audio.EnemyGetDamageClip = Clip("EnemyGetDamage");
-        audio.EndSelected = Clip("EndSelected");
-        audio.KlikInEnemySound = Clip("KlikInEnemy");
-        audio.DieEnemy = Clip("DieEnemy");
-        audio.KlikForBtnSound = Clip("KlikForBtn");
-        audio.WinAudio = Clip("Win");
-        audio.LouseAudio = Clip("Louse");
-        audio.ChydikiWalk = Clip("ChydikiWalk");
-        audio.EnemyGetPowerHeal = Clip("EnemyGetPowerHeal");
-        audio.CrystallCollectAudio = Clip("CrystallCollect");
-        audio.OpenPrestartPanel = Clip("OpenPrestartPanel");
-        audio.BrokeStump = Clip("BrokeStump");
-        audio.Spinn = Clip("Spinn");
-        audio.GetSpinnRevard = Clip("GetSpinnRevard");
-        var options = cam.AddComponent<AudioOptions>();
-        options.myLisener = listener;
-        options.mySource = audio.UiSource;
-        options.soundSources = new[] { audio.MainCource, audio.UiSourcePanel, audio.SpinSource, audio.EnemySource };
-        options.myMusicSource = audio.FonSource;
         return cam;
-    }
-
-    static AudioSource Source(string name, GameObject parent)
-    {
-        return Make<AudioSource>(name, parent);
     }
 
     // The object tagged "Canvas" with the LocalizationUI that translates the texts made with Loc.
@@ -279,15 +242,7 @@ public static class MenuScenes
     // The resource counters (ResourVisabler on the camera).
     public static ResourVisabler MakeResources(GameObject cam, GameObject canvas)
     {
-        var panel = MakeUi("ResourcePanel", canvas);
-        var res = cam.AddComponent<ResourVisabler>();
-        res.Energy = MakeText("EnergyText", panel);
-        res.TimeResetValue = MakeText("EnergyTimeText", panel);
-        res.CrystalCount = MakeText("CrystalText", panel);
-        res.GoldCount = MakeText("GoldText", panel);
-        res.Res1Count = MakeText("Res1Text", panel);
-        res.Res2Count = MakeText("Res2Text", panel);
-        return res;
+        return LevelScene.MakeResourVisabler(cam, MakeUi("ResourcePanel", canvas));
     }
 
     // ShopManager on the camera with its loading panel and the parent the shop panels go under.

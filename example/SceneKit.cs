@@ -40,18 +40,6 @@ public static class SceneKit
         return Make(name, parent, tag).AddComponent<T>();
     }
 
-    public static T Add<T>(GameObject go) where T : Component
-    {
-        return go.AddComponent<T>();
-    }
-
-    // The component of type T on go, added when missing.
-    public static T Need<T>(GameObject go) where T : Component
-    {
-        var c = go.GetComponent<T>();
-        return c != null ? c : go.AddComponent<T>();
-    }
-
     public static Text MakeText(string name, GameObject parent, string text = "")
     {
         var t = MakeUi<Text>(name, parent);
@@ -148,6 +136,38 @@ public static class SceneKit
             a[i] = Clip(name + i);
         }
         return a;
+    }
+
+    // Camera.main's sound: an AudioListener, the AudioControl with its six sources on children and blank clips
+    // (arrays as long as the code indexes them), and the AudioOptions that mute them.
+    public static AudioControl MakeAudio(GameObject cam)
+    {
+        var listener = cam.AddComponent<AudioListener>();
+        var audio = cam.AddComponent<AudioControl>();
+        audio.MainCource = Make<AudioSource>("MainCource", cam);
+        audio.UiSource = Make<AudioSource>("UiSource", cam);
+        audio.UiSourcePanel = Make<AudioSource>("UiSourcePanel", cam);
+        audio.FonSource = Make<AudioSource>("FonSource", cam);
+        audio.SpinSource = Make<AudioSource>("SpinSource", cam);
+        audio.EnemySource = Make<AudioSource>("EnemySource", cam);
+        audio.FruitSelectAudio = Clips(10, "FruitSelect");
+        audio.MushromSelectAudio = Clips(10, "MushromSelect");
+        audio.MeowAudio = Clips(3, "Meow");
+        audio.EnemyAngryAfterDamage = Clips(3, "EnemyAngry");
+        audio.OpnPanleSounds = Clips(2, "OpnPanel");
+        foreach (var f in typeof(AudioControl).GetFields())
+        {
+            if (f.FieldType == typeof(AudioClip))
+            {
+                f.SetValue(audio, Clip(f.Name));
+            }
+        }
+        var options = cam.AddComponent<AudioOptions>();
+        options.myLisener = listener;
+        options.mySource = audio.UiSource;
+        options.soundSources = new[] { audio.MainCource, audio.UiSourcePanel, audio.SpinSource, audio.EnemySource };
+        options.myMusicSource = audio.FonSource;
+        return audio;
     }
 
     // A prefab (outside every scene) registered for Resources.Load(path).

@@ -45,60 +45,39 @@ public static class GameLogicprovider
     //падение на одну клетку вниз
     public static bool IcanMoveDown(ButtonInf btn)
     {
-        int v = btn.MyPos.Vight;
-        int h = btn.MyPos.Height;
-        if (!HaveEmptyPos(v, h - 2))
-        {
-            return false;
-        }
-        //стенка между клетками
-        if (HaveObstraclePos(v, h - 1))
-        {
-            return false;
-        }
-        MoveBtnTo(btn, v, h - 2);
-        return true;
+        return MoveDown(btn, 0, GameProcessController.GetObstraclePos);
     }
 
     //сползание вниз-влево
     public static bool IcanMoveLeft(ButtonInf btn)
     {
-        return MoveDiagonal(btn, -2);
+        return MoveDown(btn, -2, GameProcessController.GetDiagonalObstraclepos);
     }
 
     //сползание вниз-вправо
     public static bool IcanMoveRight(ButtonInf btn)
     {
-        return MoveDiagonal(btn, 2);
+        return MoveDown(btn, 2, GameProcessController.GetDiagonalObstraclepos);
     }
 
-    private static bool MoveDiagonal(ButtonInf btn, int side)
+    /// <summary>
+    /// Moves btn into the empty cell below it, side columns over, unless walls close the way: a
+    /// wall cell between for a straight fall, a diagonal block for a slide. The cell it leaves
+    /// becomes empty.
+    /// </summary>
+    private static bool MoveDown(ButtonInf btn, int side, List<MatrixPosBtn> walls)
     {
-        int v = btn.MyPos.Vight;
-        int h = btn.MyPos.Height;
-        if (!HaveEmptyPos(v + side, h - 2))
+        int v = btn.MyPos.Vight + side;
+        int h = btn.MyPos.Height - 2;
+        if (!HavePos(GameProcessController.GetEmptyPos, v, h) || HavePos(walls, v - side / 2, h + 1))
         {
             return false;
         }
-        //угол между клетками закрыт стенками
-        foreach (MatrixPosBtn diagonal in GameProcessController.GetDiagonalObstraclepos)
-        {
-            if (diagonal.Vight == v + side / 2 && diagonal.Height == h - 1)
-            {
-                return false;
-            }
-        }
-        MoveBtnTo(btn, v + side, h - 2);
-        return true;
-    }
-
-    //освобождённая клетка становится пустой, занятая убирается из пустых
-    private static void MoveBtnTo(ButtonInf btn, int v, int h)
-    {
         GameProcessController.AddToEmptyOneSlot = btn.MyPos;
         GameProcessController.GetEmptyPos.RemoveAll(p => p.Vight == v && p.Height == h);
         btn.MyPos.Vight = v;
         btn.MyPos.Height = h;
+        return true;
     }
 
     /// <summary>
@@ -115,23 +94,11 @@ public static class GameLogicprovider
         }
     }
 
-    private static bool HaveEmptyPos(int v, int h)
+    private static bool HavePos(List<MatrixPosBtn> positions, int v, int h)
     {
-        foreach (MatrixPosBtn emptyPos in GameProcessController.GetEmptyPos)
+        foreach (MatrixPosBtn pos in positions)
         {
-            if (emptyPos.Vight == v && emptyPos.Height == h)
-            {
-                return true;
-            }
-        }
-        return false;
-    }
-
-    private static bool HaveObstraclePos(int v, int h)
-    {
-        foreach (MatrixPosBtn obsPos in GameProcessController.GetObstraclePos)
-        {
-            if (obsPos.Vight == v && obsPos.Height == h)
+            if (pos.Vight == v && pos.Height == h)
             {
                 return true;
             }
@@ -253,7 +220,7 @@ public static class GameLogicprovider
             //соседняя клетка, если между ними нет стенки
             if ((Mathf.Abs(dv) == 2 && dh == 0) || (dv == 0 && Mathf.Abs(dh) == 2))
             {
-                if (!HaveObstraclePos(btn.MyPos.Vight + dv / 2, btn.MyPos.Height + dh / 2))
+                if (!HavePos(GameProcessController.GetObstraclePos, btn.MyPos.Vight + dv / 2, btn.MyPos.Height + dh / 2))
                 {
                     return true;
                 }
@@ -341,14 +308,7 @@ public static class GameLogicprovider
             return false;
         }
         List<MatrixPosBtn> walls = (dv != 0 && dh != 0) ? GameProcessController.GetDiagonalObstraclepos : GameProcessController.GetObstraclePos;
-        foreach (MatrixPosBtn wall in walls)
-        {
-            if (wall.Vight == from.MyPos.Vight + dv / 2 && wall.Height == from.MyPos.Height + dh / 2)
-            {
-                return false;
-            }
-        }
-        return true;
+        return !HavePos(walls, from.MyPos.Vight + dv / 2, from.MyPos.Height + dh / 2);
     }
     #endregion
 

@@ -13,10 +13,9 @@ public class Train : MonoBehaviour
     public Text TrainText;
 
     GameProcessController gameControl;
-    string[] TrainKeys = new string[0];
+    string[] TrainKeys;
     int numText;
     string turnsMember;
-    bool trainStarted = false;
 
     public void StartTrain()
     {
@@ -25,14 +24,13 @@ public class Train : MonoBehaviour
         numText = 0;
         ShowText();
         turnsMember = gameControl.turns.text;
-        trainStarted = true;
         gameControl.GetCanSelect = true;
     }
 
     void Update()
     {
-        // The step counter is redrawn after every chain that counted.
-        if (trainStarted && gameControl.turns.text != turnsMember)
+        // The step counter is redrawn after every chain that counted; gameControl is set by StartTrain.
+        if (gameControl != null && gameControl.turns.text != turnsMember)
         {
             turnsMember = gameControl.turns.text;
             numText++;

@@ -129,6 +129,12 @@ public abstract class Fixture : IDisposable
         return output.ToString();
     }
 
+    // A click of the start (a wired button) that the game runs without throwing.
+    protected static void Click(string target)
+    {
+        Assert.Equal("", Command("click " + target));
+    }
+
     // Fails with the first exception the game threw in a frame or coroutine.
     protected static void AssertNoErrors()
     {
@@ -203,6 +209,12 @@ public abstract class Fixture : IDisposable
         var writer = new StringWriter();
         new System.Xml.Serialization.XmlSerializer(typeof(T)).Serialize(writer, data);
         return writer.ToString();
+    }
+
+    // Res1, Res2, crystals, gold.
+    protected static int[] Wallet()
+    {
+        return new[] { ProviderValue.GetRes1(), ProviderValue.GetRes2(), ProviderValue.GetCryst(), ProviderValue.GetGold() };
     }
 
     // The board's piece in cell (v, h).
@@ -297,15 +309,11 @@ public static class GameStatics
 
     static void Refill(object target, object record)
     {
-        if (target is Array || target == null)
+        if (target is Array arr)
         {
-            if (target is Array arr)
-            {
-                Array.Copy((Array)record, arr, arr.Length);
-            }
-            return;
+            Array.Copy((Array)record, arr, arr.Length);
         }
-        if (target is IList list)
+        else if (target is IList list)
         {
             list.Clear();
             foreach (object o in (IList)record)

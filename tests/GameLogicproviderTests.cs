@@ -1,11 +1,8 @@
 // Issue 6: the board's rules (GameLogicprovider), played through GameProcessController in the level scene "t1".
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Xml.Serialization;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class GameLogicproviderTests : Fixture
@@ -64,10 +61,8 @@ public class GameLogicproviderTests : Fixture
         PlayLevel(new[] { "bbbbbbb", "bbbbbbb", "bbbbbbb", "bbr" + bomb + "bbb", "bbbbbbb", "bbbbbbb", "bbbbbbb" });
         Run(7);
 
-        EngineHost.SetTouches(new Touch(0, new Vector2(5, 7), TouchPhase.Began));
-        Frames(1);
-        EngineHost.SetTouches(new Touch(0, new Vector2(7, 7), TouchPhase.Moved));
-        Frames(1);
+        TouchAt(TouchPhase.Began, 5, 7);
+        TouchAt(TouchPhase.Moved, 7, 7);
 
         List<ButtonInf> row = GameProcessController.BombRow;
         Assert.Equal(targets.Split(' ').OrderBy(s => s), row.Select(Pos).OrderBy(s => s));
@@ -133,9 +128,6 @@ public class GameLogicproviderTests : Fixture
         OpenLevel(rows, walls, 0, 999);
         Frames(3);
     }
-
-
-
 
     static object Field(object target, string name)
     {

@@ -20,12 +20,6 @@ public class OptionsTests : Fixture
         return Find<OptionsPanelsMetods>();
     }
 
-    // A click of the start (a wired button) that the game runs without throwing.
-    static void Click(string target)
-    {
-        Assert.Equal("", Command("click " + target));
-    }
-
     // The notifications posted through OneSignal with the text of that key.
     static List<Dictionary<string, object>> Posted(string key)
     {

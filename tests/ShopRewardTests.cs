@@ -179,10 +179,4 @@ public class ShopRewardTests : Fixture
         Assert.False(ui.buttonClaim.gameObject.activeSelf);
         AssertNoErrors();
     }
-
-    // Res1, Res2, crystals, gold.
-    static int[] Wallet()
-    {
-        return new[] { ProviderValue.GetRes1(), ProviderValue.GetRes2(), ProviderValue.GetCryst(), ProviderValue.GetGold() };
-    }
 }

@@ -5,12 +5,6 @@ using Xunit;
 
 public class StartupSaveEnergyTests : Fixture
 {
-    // A click of the start (a wired button) that the game runs without throwing.
-    static void Click(string target)
-    {
-        Assert.Equal("", Command("click " + target));
-    }
-
     // Level 1 from the map (through the comics and the loader), leaving the level session open.
     static void EnterLevelOne()
     {

@@ -1,8 +1,5 @@
 // Issue 9: the training texts of level 1 (Train in "TrainLevel") and the reward wheel of the map (SpinCruve).
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class TrainSpinTests : Fixture
@@ -25,7 +22,8 @@ public class TrainSpinTests : Fixture
 
         Assert.Equal(LocalizationReedSerialization.GetNeedTextToUI("AtName28"), train.TrainText.text);
 
-        Command("drag " + string.Join(" ", FindChain().Select(b => b.MyPos.Vight + " " + b.MyPos.Height)));
+        // Three of the reds in level 1's bottom-left corner (src/Resources/1.xml).
+        Command("drag 1 1 3 1 3 3");
         Assert.True(RunUntil(() => train.TrainText.text != LocalizationReedSerialization.GetNeedTextToUI("AtName28"), 5));
 
         Assert.Equal(LocalizationReedSerialization.GetNeedTextToUI("AtName29"), train.TrainText.text);
@@ -54,6 +52,7 @@ public class TrainSpinTests : Fixture
 
         float angle = wheel.eulerAngles.z;
         int sector = Sector(angle);
+        // Wallet's order is that of VideoRevard's sprites.
         Sprite[] sprites = { video.res1, video.res2, video.resC, video.resE };
         Assert.Same(sprites[sector], video.Vinres.sprite);
         Assert.Single(video.TextAnumator.Triggers);
@@ -77,12 +76,6 @@ public class TrainSpinTests : Fixture
         AssertNoErrors();
     }
 
-    // Res1, Res2, crystals, gold: the order of VideoRevard's sprites res1, res2, resC, resE.
-    static int[] Wallet()
-    {
-        return new[] { ProviderValue.GetRes1(), ProviderValue.GetRes2(), ProviderValue.GetCryst(), ProviderValue.GetGold() };
-    }
-
     // The 30° sectors of the wheel as VideoRevard pays them.
     static int Sector(float angle)
     {
@@ -96,35 +89,5 @@ public class TrainSpinTests : Fixture
             return 3;
         }
         return s == 3 || s == 5 || s == 9 || s == 11 ? 1 : 0;
-    }
-
-    // Three pieces of one colour, each the neighbour of the one before (two cells apart, no wall between).
-    static List<ButtonInf> FindChain()
-    {
-        List<ButtonInf> all = GameProcessController.GetAllBtn.Where(b => b.myColl.enabled).ToList();
-        foreach (ButtonInf a in all)
-        {
-            foreach (ButtonInf b in all.Where(o => Linked(a, o)))
-            {
-                ButtonInf c = all.FirstOrDefault(o => o != a && Linked(b, o));
-                if (c != null)
-                {
-                    return new List<ButtonInf> { a, b, c };
-                }
-            }
-        }
-        throw new Xunit.Sdk.XunitException("no chain on the board");
-    }
-
-    static bool Linked(ButtonInf a, ButtonInf b)
-    {
-        int dv = b.MyPos.Vight - a.MyPos.Vight;
-        int dh = b.MyPos.Height - a.MyPos.Height;
-        if (a == b || a.selectedColor != b.selectedColor || Mathf.Abs(dv) > 2 || Mathf.Abs(dh) > 2 || dv % 2 != 0 || dh % 2 != 0)
-        {
-            return false;
-        }
-        List<MatrixPosBtn> walls = dv != 0 && dh != 0 ? GameProcessController.GetDiagonalObstraclepos : GameProcessController.GetObstraclePos;
-        return !walls.Any(w => w.Vight == a.MyPos.Vight + dv / 2 && w.Height == a.MyPos.Height + dh / 2);
     }
 }
