@@ -1,4 +1,4 @@
-// Issue 6: the board's rules (GameLogicprovider), played through GameProcessController in the level scene "t1".
+// The board's rules (GameLogicprovider), played through GameProcessController in the level scene "t1".
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Issue 10: the House (character stats, upgrades, scroll, way back to the map, tutorial), reached from the map.
+// The House (character stats, upgrades, scroll, way back to the map, tutorial), reached from the map.
 // Character i's collider is at world (-6 + 4 * (i % 4), 4 + 4 * (i / 4)); character 8 (a romb bomb) is open from the
 // start, character 0 is locked; the "Menu" level collider is at (0, 0).
 using UnityEngine;

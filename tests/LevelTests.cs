@@ -1,4 +1,4 @@
-// Issue 8: a level from start to end, reached from the map through the prestart panel and "LoadLevel" (GameProcessController).
+// A level from start to end, reached from the map through the prestart panel and "LoadLevel" (GameProcessController).
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;

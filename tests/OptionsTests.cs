@@ -1,4 +1,4 @@
-// Issue 12: options, language, Facebook, the share, notifications, the rate prompt and analytics, run from the start.
+// Options, language, Facebook, the share, notifications, the rate prompt and analytics, run from the start.
 using System;
 using System.Collections.Generic;
 using System.Linq;

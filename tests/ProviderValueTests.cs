@@ -1,4 +1,4 @@
-// Issue 2: ProviderValue's resource writers and check sums, the energy restore schedule, and the save file of Client.
+// ProviderValue's resource writers and check sums, the energy restore schedule, and the save file of Client.
 using System;
 using System.IO;
 using System.Linq;

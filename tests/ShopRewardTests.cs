@@ -1,4 +1,4 @@
-// Issue 11: shops, exchange, in-app purchase, video reward and daily reward, run from the start.
+// Shops, exchange, in-app purchase, video reward and daily reward, run from the start.
 using System.Linq;
 using com.adjust.sdk;
 using NiobiumStudios;

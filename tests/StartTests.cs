@@ -1,4 +1,4 @@
-// Issue 4: the start opens the map, and the loading screen goes on to the house once the client is ready.
+// The start opens the map, and the loading screen goes on to the house once the client is ready.
 using System;
 using System.Linq;
 using NiobiumStudios;

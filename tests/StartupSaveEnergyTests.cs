@@ -1,4 +1,4 @@
-// Issue 5: start-up, the cloud save and energy, run from the start.
+// Start-up, the cloud save and energy, run from the start.
 using System;
 using System.IO;
 using Xunit;

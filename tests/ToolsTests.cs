@@ -1,4 +1,4 @@
-// Issue 13: the debug overlay, the data generators, the map tools, the characters' shots and the older prestart panel.
+// The debug overlay, the data generators, the map tools, the characters' shots and the older prestart panel.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

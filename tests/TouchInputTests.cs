@@ -1,4 +1,4 @@
-// Issue 7: the player's chains (TouchInputController) in the level scene "t1" built by the start, with GameLogicprovider.
+// The player's chains (TouchInputController) in the level scene "t1" built by the start, with GameLogicprovider.
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;

@@ -1,4 +1,4 @@
-// Issue 9: the training texts of level 1 (Train in "TrainLevel") and the reward wheel of the map (SpinCruve).
+// The training texts of level 1 (Train in "TrainLevel") and the reward wheel of the map (SpinCruve).
 using UnityEngine;
 using Xunit;
 
