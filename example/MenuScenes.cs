@@ -102,6 +102,11 @@ public static class MenuScenes
             b.LvlIsSelectedGo = Panel("Selected", go);
         }
         MakeButton("HouseBtn", parts[0]);
+        // The edit-time builder of the map's buttons: Spawn copies its button and numbers it with the digit sprites 0-9.
+        var builder = Make<MapBuilder>("MapBuilder");
+        builder.btn = EngineHost.NewPrefab("MapBtn");
+        builder.btn.AddComponent<SpriteRenderer>().sprite = Blank("MapBtn");
+        builder.Numbers.AddRange(Blanks(10, "Digit"));
 
         var mapControl = cam.AddComponent<NewMapController>();
         mapControl.myScrollrect = scroll;
