@@ -141,7 +141,7 @@ public class AudioControl : MonoBehaviour
         {
             yield return null;
         }
-        FonSource.mute = false;
+        FonSource.mute = ProviderValue.MusicIsAnable();
     }
 
     /// <summary>

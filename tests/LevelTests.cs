@@ -187,6 +187,8 @@ public class LevelTests : Fixture
     {
         GameProcessController game = Play(2);
         ProviderValue.MinesGold(ProviderValue.GetGold() - 5);
+        // Music off, as the options panel's Music button does.
+        ProviderValue.SetAnableMusic();
 
         // Eight chains that kill the enemy but leave one yellow to collect.
         foreach (string chain in new[] { "1 1 1 3 3 1", "5 1 5 3 7 1 7 3", "1 1 1 3 3 3", "1 1 1 3 3 1", "5 1 5 3 7 1", "5 1 7 3 7 5", "5 3 7 1 7 3", "9 5 9 7 11 5" })
@@ -200,6 +202,9 @@ public class LevelTests : Fixture
         Assert.Equal("1", game._luseInfoPanel.YellowTaskCount.text);
         Assert.Equal("5", game._luseInfoPanel.GoldCount.text);
         Assert.False(game.GetCanSelect);
+        // The lose jingle over, the music stays off.
+        Run(2);
+        Assert.True(Camera.main.GetComponent<AudioControl>().FonSource.mute);
 
         Command("click GameProcessController.ByStep");
         Frames(2);
