@@ -17,7 +17,7 @@ public  class  GUIMenu : MonoBehaviour
 	private void OnGUI()
     {
         if(GUI.Button(new Rect(0,250,75,45),"Reset"))
-         ProviderValue.SetBaseValue();
+         ProviderValue.SetDefaultalues();
         // Only the reset button shows when this is off.
         if (ShowOther)
         {

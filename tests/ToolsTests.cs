@@ -15,7 +15,7 @@ public class ToolsTests : Fixture
     static readonly EnemyProtect[] Protections = { EnemyProtect.Rp, EnemyProtect.Bp, EnemyProtect.Gp, EnemyProtect.Yp };
 
     [Fact]
-    public void GuiMenuPlusAddsAThousandGoldAndLvlOpensTheNextLevel()
+    public void GuiMenuPlusAddsAThousandGoldLvlOpensTheNextLevelAndResetPutsTheDefaultsBack()
     {
         Start();
         Run(3);
@@ -33,6 +33,13 @@ public class ToolsTests : Fixture
         Command("click NewMapController.ShowPrestartmenu 2");
         Assert.True(prestart.activeSelf);
         Assert.Equal("2", PlayerPrefs.GetString("LevelToLoad"));
+
+        // On the continued save Reset puts the file defaults back.
+        Restart();
+        Run(3);
+        Command("gui Reset");
+        Assert.Equal(gold, ProviderValue.GetGold());
+        Assert.Equal(1, ProviderValue.GetOpnLvl());
         AssertNoErrors();
     }
 
