@@ -404,6 +404,7 @@ public class Client : Singleton<Client>
 			{
 				Download(() =>
 				{
+					Load();
 					ReStart(true);
 				});
 			}

@@ -36,8 +36,9 @@ public class StartupSaveEnergyTests : Fixture
     }
 
     [Fact]
-    public void AGoldChangeUploadsTheSaveAndTheSameUserOnAnotherDeviceDownloadsIt()
+    public void AGoldChangeUploadsTheSaveTheSameUserOnAnotherDeviceDownloadsItAndAnUploadFindingItTakesIt()
     {
+        string first = DataPath;
         Start();
         Run(3);
         Click("FacebookManager.LoginButton");
@@ -54,6 +55,19 @@ public class StartupSaveEnergyTests : Fixture
 
         Assert.Equal("Menu", Scene);
         Assert.Equal(gold.ToString(), Find<ResourVisabler>().GoldCount.text);
+
+        // The second device opens level 2 (a save of a later second of the clock); the first one, started offline,
+        // finds that save on its next upload and takes it.
+        System.Threading.Thread.Sleep(1000);
+        Command("gui Lvl");
+        Run(3);
+        Restart(first);
+        Command("net off");
+        Run(3);
+        Command("net on");
+        Command("gui Plus");
+        Run(6);
+        Assert.Equal(2, ProviderValue.GetOpnLvl());
         AssertNoErrors();
     }
 
