@@ -8,7 +8,7 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        string path = args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "persistent");
+        string path = args.Length > 0 ? Path.GetFullPath(args[0]) : Path.Combine(AppContext.BaseDirectory, "persistent");
         StandIns.ResetAll();
         // A second argument is this device's id (another device of the same player has its own folder and id).
         if (args.Length > 1)
