@@ -90,6 +90,7 @@ public class TouchInputController : MonoBehaviour
         SelectedRow.Add(btn);
         btn.SelectButton();
         gameControl.ChangeColorUnselectedBtn(btn.selectedColor);
+        gameControl.SetNeedValueToBombPanel();
         gameControl.AddBtnToRow(btn, SetHitedBomb());
         gameControl.SoundControl.SelectBtnAudio(true, btn.selectedColor != ColorBtn.blackBed);
     }

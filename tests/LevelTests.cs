@@ -89,7 +89,13 @@ public class LevelTests : Fixture
         Command("drag 1 1 3 1 5 1 7 1 9 1 11 1 13 1 13 3 11 3 9 3 7 3 5 3 3 3 1 3 1 5 3 5 5 5 7 5 9 5");
         Run(3);
         Assert.DoesNotContain(GameProcessController.GetAllBtn, b => b.selectedState == StateBtn.colorBomb);
-        Command("drag 1 1 3 1 5 1");
+        // The bar's preview starts from the 19 collected: the next chain's first piece fills it.
+        TouchAt(TouchPhase.Began, 1, 1);
+        Assert.Equal(1f, game.InfoChydikiGameField.FillGreen.fillAmount, 3);
+        TouchAt(TouchPhase.Moved, 3, 1);
+        TouchAt(TouchPhase.Moved, 5, 1);
+        TouchAt(TouchPhase.Ended, 5, 1);
+        EngineHost.SetTouches();
         Run(3);
         ButtonInf bomb = GameProcessController.GetAllBtn.Single(b => b.selectedState == StateBtn.colorBomb);
         Assert.Equal(13, bomb.MyPos.Height);
