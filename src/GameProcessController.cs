@@ -333,7 +333,7 @@ public class GameProcessController : MonoBehaviour
     public static List<ButtonInf> ObstraclesInBoard
     {
         get { return AllObstracleInBoard; }
-        set { GameProcessController.AllObstracleInBoard = value; }
+        set { GameProcessController.AllButtonInBoard = value; }
     }
     //добавление пустой позиции без повторов
     public static MatrixPosBtn AddToEmptyOneSlot
