@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Animator and legacy Animation: no animation runs, they record the triggers and states they are given.
+// Stand-in for the Unity engine's Animator and legacy Animation: no animation runs, the Animator records the triggers it is given.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,12 +8,6 @@ namespace UnityEngine
         // Every SetTrigger name, in order.
         public readonly List<string> Triggers = new List<string>();
 
-        // Every ResetTrigger name, in order.
-        public readonly List<string> ResetTriggers = new List<string>();
-
-        // Every state name given to Play, in order.
-        public readonly List<string> States = new List<string>();
-
         public void SetTrigger(string name)
         {
             Triggers.Add(name);
@@ -21,12 +15,10 @@ namespace UnityEngine
 
         public void ResetTrigger(string name)
         {
-            ResetTriggers.Add(name);
         }
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
-            States.Add(stateName);
         }
     }
 
@@ -47,9 +39,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
-        // Every clip name given to Play, in order.
-        public readonly List<string> Played = new List<string>();
-
         public AnimationClip clip { get; set; }
 
         public AnimationState this[string name]
@@ -68,7 +57,6 @@ namespace UnityEngine
 
         public bool Play(string animation)
         {
-            Played.Add(animation);
             return true;
         }
     }

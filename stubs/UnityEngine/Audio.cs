@@ -1,6 +1,4 @@
-// Stand-in for the Unity engine's audio: AudioSource records what it plays; a clip "plays" for its length in simulated time.
-using System.Collections.Generic;
-
+// Stand-in for the Unity engine's audio: a clip "plays" for its length in simulated time.
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
@@ -15,9 +13,6 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        // Every clip given to Play() or PlayOneShot(), in order.
-        public readonly List<AudioClip> Played = new List<AudioClip>();
-
         double playingUntil;
         bool looping;
 
@@ -38,7 +33,6 @@ namespace UnityEngine
             {
                 return;
             }
-            Played.Add(clip);
             looping = loop;
             playingUntil = System.Math.Max(playingUntil, Engine.realTime + clip.length);
         }
@@ -55,7 +49,6 @@ namespace UnityEngine
                 Debug.LogError("PlayOneShot was called with a null AudioClip.");
                 return;
             }
-            Played.Add(clip);
             playingUntil = System.Math.Max(playingUntil, Engine.realTime + clip.length);
         }
 

@@ -13,11 +13,6 @@ namespace UnityEngine
             get { return Engine.deltaTime; }
         }
 
-        public static float time
-        {
-            get { return (float)Engine.time; }
-        }
-
         public static float realtimeSinceStartup
         {
             get { return (float)Engine.realTime; }

@@ -215,11 +215,6 @@ namespace UnityEngine
             generator = new System.Random(seed);
         }
 
-        public static float value
-        {
-            get { return (float)generator.Next(0, 16777217) / 16777216f; }
-        }
-
         public static int Range(int min, int max)
         {
             if (max <= min)
@@ -231,7 +226,7 @@ namespace UnityEngine
 
         public static float Range(float min, float max)
         {
-            return min + (max - min) * value;
+            return min + (max - min) * ((float)generator.Next(0, 16777217) / 16777216f);
         }
     }
 }
