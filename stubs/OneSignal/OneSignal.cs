@@ -17,7 +17,6 @@ public class OneSignal : MonoBehaviour
 
     public enum OSInFocusDisplayOption
     {
-        None,
         InAppAlert,
         Notification
     }

@@ -7,16 +7,13 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXPlayer = 1,
-        WindowsPlayer = 2,
         IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13
+        Android = 11
     }
 
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2
     }
 

@@ -7,18 +7,13 @@ namespace com.adjust.sdk
 {
     public enum AdjustEnvironment
     {
-        Sandbox,
         Production
     }
 
     public enum AdjustLogLevel
     {
         Verbose = 1,
-        Debug,
         Info,
-        Warn,
-        Error,
-        Assert,
         Suppress
     }
 
