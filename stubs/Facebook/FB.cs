@@ -38,12 +38,10 @@ namespace Facebook.Unity
         public static AccessToken CurrentAccessToken { get; internal set; }
 
         public string UserId { get; private set; }
-        public string TokenString { get; private set; }
 
         internal AccessToken(string userId)
         {
             UserId = userId;
-            TokenString = "local-token-" + Guid.NewGuid().ToString("N");
         }
     }
 
@@ -114,7 +112,7 @@ namespace Facebook.Unity
             {
                 IsLoggedIn = true;
                 AccessToken.CurrentAccessToken = new AccessToken(LocalUserId);
-                result = new FBResult { RawResult = FBResult.Json(new Dictionary<string, string> { { "user_id", LocalUserId }, { "access_token", AccessToken.CurrentAccessToken.TokenString } }) };
+                result = new FBResult { RawResult = FBResult.Json(new Dictionary<string, string> { { "user_id", LocalUserId } }) };
             }
             if (callback != null)
             {
