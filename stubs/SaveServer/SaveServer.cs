@@ -19,29 +19,13 @@ namespace SaveServer
 
         public string Url { get; private set; }
 
-        public SaveServerHost(int port = 0)
+        public SaveServerHost()
         {
-            for (int attempt = 0; ; attempt++)
-            {
-                int p = port != 0 ? port : FreePort();
-                var l = new HttpListener();
-                l.Prefixes.Add("http://127.0.0.1:" + p + "/game/");
-                try
-                {
-                    l.Start();
-                    listener = l;
-                    Url = "http://127.0.0.1:" + p + PathName + "?";
-                    break;
-                }
-                catch (HttpListenerException)
-                {
-                    l.Close();
-                    if (port != 0 || attempt >= 9)
-                    {
-                        throw;
-                    }
-                }
-            }
+            int p = FreePort();
+            listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + p + "/game/");
+            listener.Start();
+            Url = "http://127.0.0.1:" + p + PathName + "?";
             thread = new Thread(Serve) { IsBackground = true, Name = "SaveServer" };
             thread.Start();
         }
