@@ -1,8 +1,6 @@
 // Stand-in for NiobiumStudios' Daily Rewards asset (DailyRewardUI): a small working replacement written from the
 // project's caller (DailyRewardsInterface). One day's cell: its Text parts show "Day N", the reward and the state, its
-// Image shows the reward's sprite, tinted by the state. Parts left unset are taken from the cell's own hierarchy
-// (Texts in order: day, reward, state; the first Image); a cell without them still keeps its fields.
-using System.Collections.Generic;
+// Image shows the reward's sprite, tinted by the state.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,34 +30,11 @@ namespace NiobiumStudios
 
         public void Initialize()
         {
-            var texts = new List<Text>();
-            var images = new List<Image>();
-            Collect(transform, texts, images);
-            if (textDay == null && texts.Count > 0)
-            {
-                textDay = texts[0];
-            }
-            if (textReward == null && texts.Count > 1)
-            {
-                textReward = texts[1];
-            }
-            if (textState == null && texts.Count > 2)
-            {
-                textState = texts[2];
-            }
-            if (imageReward == null && images.Count > 0)
-            {
-                imageReward = images[0];
-            }
             Refresh();
         }
 
         public void Refresh()
         {
-            if (this == null)
-            {
-                return;
-            }
             if (textDay != null)
             {
                 textDay.text = "Day " + day;
@@ -88,28 +63,6 @@ namespace NiobiumStudios
             if (shines != null)
             {
                 shines.SetActive(true);
-            }
-        }
-
-        static void Collect(Transform t, List<Text> texts, List<Image> images)
-        {
-            if (t == null)
-            {
-                return;
-            }
-            Text text = t.GetComponent<Text>();
-            if (text != null)
-            {
-                texts.Add(text);
-            }
-            Image image = t.GetComponent<Image>();
-            if (image != null)
-            {
-                images.Add(image);
-            }
-            for (int i = 0; i < t.childCount; i++)
-            {
-                Collect(t.GetChild(i), texts, images);
             }
         }
     }
