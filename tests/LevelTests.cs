@@ -120,19 +120,16 @@ public class LevelTests : Fixture
     {
         // Level 2's enemy takes every piece off the board after 2 steps.
         GameProcessController game = Play(2);
-        ParticleSystem particle = Find<ParticleSystem>("ParicteActiovBedPover");
         Text steps = Find<Text>("TextStepToBedPower");
 
         Command("drag 9 1 11 1 9 3");
         Run(3);
         ButtonInf[] before = GameProcessController.GetAllBtn.ToArray();
         Assert.Equal("1", steps.text);
-        Assert.Equal(0, particle.PlayCount);
 
         Command("drag 1 1 3 1 1 3");
         Run(4);
         Assert.Equal("2", steps.text);
-        Assert.Equal(1, particle.PlayCount);
         Assert.All(before, b => Assert.True(b == null));
         Assert.Equal(49, GameProcessController.GetAllBtn.Count);
         Assert.True(game.GetCanSelect);

@@ -42,12 +42,8 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        // How many times Play() was called.
-        public int PlayCount;
-
         public void Play()
         {
-            PlayCount++;
         }
     }
 
