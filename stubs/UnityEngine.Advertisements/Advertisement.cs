@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements, 2.x/3.x): always supported and ready; a video ends as soon as it is shown.
+// Stand-in for Unity Ads (UnityEngine.Advertisements, 2.x/3.x): always supported, ready once initialized; a video ends as soon as it is shown.
 namespace UnityEngine.Advertisements
 {
     public static class Advertisement
@@ -27,7 +27,7 @@ namespace UnityEngine.Advertisements
 
         public static bool IsReady()
         {
-            return true;
+            return isInitialized;
         }
 
         public static void Show()
