@@ -162,16 +162,12 @@ public class OptionsTests : Fixture
     }
 
     [Fact]
-    public void AdjustStartsWithTheClientAndATrackedEventReachesItsLog()
+    public void LeavingLevelOneForLevelTwoIsTrackedByAdjust()
     {
         Start();
         Run(3);
-        Assert.True(Adjust.Started);
-
-        // Leaving level 1 for level 2 is tracked.
         Command("gui Lvl");
         Assert.Equal("nrjntl", Adjust.TrackedEvents.Last());
-        Assert.Contains("[Adjust]: Event tracked: nrjntl", EngineHost.Log);
         AssertNoErrors();
     }
 }

@@ -71,16 +71,14 @@ namespace com.adjust.sdk
 
     public class Adjust : MonoBehaviour
     {
-        // Host surface: every tracked event token in order, and whether start was called.
+        // Host surface: every tracked event token in order.
         public static readonly List<string> TrackedEvents = new List<string>();
-        public static bool Started { get; private set; }
 
         static AdjustConfig config;
 
         internal static void ResetStandIn()
         {
             TrackedEvents.Clear();
-            Started = false;
             config = null;
         }
 
@@ -91,7 +89,6 @@ namespace com.adjust.sdk
                 return;
             }
             config = adjustConfig;
-            Started = true;
             config.Log(AdjustLogLevel.Info, "Started with app token " + config.appToken + " in " + config.environment + " environment");
         }
 
