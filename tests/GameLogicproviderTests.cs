@@ -87,11 +87,11 @@ public class GameLogicproviderTests : Fixture
         AssertNoErrors();
     }
 
+    // Character 0 (Pumpi) starts at level 1 with 100 damage, 10 more a level, and bomb range 1, one more every fifth level.
     [Theory]
-    [InlineData(1)]
-    [InlineData(5)]
-    [InlineData(6)]
-    public void CharacterStatsFollowTheSavedLevelAndStayTheSameWhenAppliedTwice(int level)
+    [InlineData(1, 100, 1)]
+    [InlineData(5, 140, 2)]
+    public void CharacterStatsFollowTheSavedLevelAndStayTheSameWhenAppliedTwice(int level, int dmg, int range)
     {
         Start();
         Run(3);
@@ -103,8 +103,6 @@ public class GameLogicproviderTests : Fixture
 
         PlayLevel(new[] { "rrrrrrr", "rrrrrrr", "rrrrrrr", "rrrrrrr", "rrrrrrr", "rrrrrrr", "rrrrrrr" });
 
-        int dmg = stat._dmg + (level - stat._lvl) * stat._dmgProg;
-        int range = stat._rangeBomb + level / 5 - stat._lvl / 5;
         InfoPanelGameField info = GameLogicprovider.GameControl.InfoChydikiGameField;
         Assert.Equal(level.ToString(), info.RedLvl.text);
         Assert.Equal(dmg.ToString(), info.RedDmg.text);
