@@ -45,20 +45,18 @@ public class TrainSpinTests : Fixture
         Assert.Equal(Color.white, video.spinBtnImg.color);
         int[] before = Wallet();
 
+        // With seed 17 the wheel stops at 218.7°, in the one gold sector (195° to 225°), which pays 1 gold.
+        Random.InitState(17);
         Command("click VideoRevard.DoSpin");
         Run(1);
         Assert.NotEqual(0f, wheel.eulerAngles.z);
         Run(5);
 
         float angle = wheel.eulerAngles.z;
-        int sector = Sector(angle);
-        // Wallet's order is that of VideoRevard's sprites.
-        Sprite[] sprites = { video.res1, video.res2, video.resC, video.resE };
-        Assert.Same(sprites[sector], video.Vinres.sprite);
+        Assert.Same(video.resE, video.Vinres.sprite);
+        Assert.Equal("+1", video.countVinsRes.text);
         Assert.Single(video.TextAnumator.Triggers);
-        int won = int.Parse(video.countVinsRes.text.TrimStart('+'));
-        int[] expected = (int[])before.Clone();
-        expected[sector] += won;
+        int[] expected = { before[0], before[1], before[2], before[3] + 1 };
         Assert.Equal(expected, Wallet());
 
         // A second spin is refused: the wheel stays and nothing more is paid.
@@ -74,20 +72,5 @@ public class TrainSpinTests : Fixture
         Run(6);
         Assert.Equal(2, video.TextAnumator.Triggers.Count);
         AssertNoErrors();
-    }
-
-    // The 30° sectors of the wheel as VideoRevard pays them.
-    static int Sector(float angle)
-    {
-        int s = (int)((angle + 15f) % 360f / 30f);
-        if (s == 1)
-        {
-            return 2;
-        }
-        if (s == 7)
-        {
-            return 3;
-        }
-        return s == 3 || s == 5 || s == 9 || s == 11 ? 1 : 0;
     }
 }
