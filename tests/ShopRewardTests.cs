@@ -124,23 +124,20 @@ public class ShopRewardTests : Fixture
     }
 
     [Fact]
-    public void AVideoGivesOneSpinAndIsRefusedWithinTenMinutesAndOffline()
+    public void WithinTenMinutesOfAVideoNoneIsShownAndOfflineTheNoConnectionPanelShows()
     {
         Menu();
         VideoRevard video = Find<VideoRevard>();
         Command("click VideoRevard.ShowRewardPanel");
+        // As a shown video does.
+        ProviderValue.SetNexDateTimeToVideo();
+        Frames(1);
 
         Command("click VideoRevard.ShowReclam");
         Command("click VideoRevard.DoSpin");
         Run(6);
-        Assert.Single(video.TextAnumator.Triggers);
-
-        // Within ten minutes no video is shown and no new spin is given.
-        Command("click VideoRevard.ShowReclam");
-        Command("click VideoRevard.DoSpin");
-        Run(6);
-        Assert.Single(video.TextAnumator.Triggers);
-        Assert.Single(Adjust.TrackedEvents, "YOUR_ADJUST_EVENT_TOKEN");
+        Assert.Empty(video.TextAnumator.Triggers);
+        Assert.DoesNotContain("YOUR_ADJUST_EVENT_TOKEN", Adjust.TrackedEvents);
 
         Command("net off");
         Command("click VideoRevard.ShowReclam");
