@@ -299,7 +299,7 @@ public static class GameLogicprovider
     /// The same neighbours TouchInputController links: one cell away in one of eight directions,
     /// with no wall between (a wall cell for a straight step, a diagonal block for a diagonal one).
     /// </summary>
-    internal static bool IsNeighbour(ButtonInf from, ButtonInf other)
+    public static bool IsNeighbour(ButtonInf from, ButtonInf other)
     {
         int dv = other.MyPos.Vight - from.MyPos.Vight;
         int dh = other.MyPos.Height - from.MyPos.Height;
