@@ -53,6 +53,15 @@ namespace UnityEngine
             Coroutine.Stop(this, methodName);
         }
 
+        // Stops that one coroutine of this behaviour, however it was started.
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null && routine.owner == (object)this)
+            {
+                routine.Finish(false);
+            }
+        }
+
         public void StopAllCoroutines()
         {
             Coroutine.Stop(this, null);
