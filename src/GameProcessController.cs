@@ -333,7 +333,7 @@ public class GameProcessController : MonoBehaviour
     public static List<ButtonInf> ObstraclesInBoard
     {
         get { return AllObstracleInBoard; }
-        set { GameProcessController.AllButtonInBoard = value; }
+        set { GameProcessController.AllObstracleInBoard = value; }
     }
     //добавление пустой позиции без повторов
     public static MatrixPosBtn AddToEmptyOneSlot
