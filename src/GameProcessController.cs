@@ -2161,7 +2161,7 @@ public class GameProcessController : MonoBehaviour
                 MobHealP = 0;
                 yield return StartCoroutine("VisableDamage");
                 ShowMobHp();
-                StartCoroutine("DealDamage");
+                yield return StartCoroutine("DealDamage");
             }
         }
     }
