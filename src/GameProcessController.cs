@@ -2772,12 +2772,11 @@ public class GameProcessController : MonoBehaviour
     }
     public void ReloadLevel()
     {
-        // Reload runs only when energy is at least twice the level cost, yet only 1 energy is
-        // spent.
-        if (TaskInMember._costEner <= (ProviderValue.GetEnergy() - TaskInMember._costEner))
+        // Reload runs when energy covers the level cost shown in the pause menu, and spends it.
+        if (TaskInMember._costEner <= ProviderValue.GetEnergy())
         {
             //текущий лвл
-            ProviderValue.MinusEnergy(1);
+            ProviderValue.MinusEnergy(TaskInMember._costEner);
             ProviderValue.LevelToLoad = SceneManager.GetActiveScene().name;
             ProviderValue.StopGameSession();
             SceneManager.LoadScene("LoadLevel");

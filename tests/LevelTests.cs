@@ -225,10 +225,10 @@ public class LevelTests : Fixture
     }
 
     [Fact]
-    public void ReloadLevelWithoutTwiceItsEnergyCostOpensTheEnergyShop()
+    public void ReloadLevelWithoutItsEnergyCostOpensTheEnergyShop()
     {
         GameProcessController game = Play(2);
-        ProviderValue.SetEnergy(1);
+        ProviderValue.SetEnergy(0);
         Command("click GameProcessController.ShowPauseMenu true");
         Assert.True(game.PauseMenu.activeSelf);
         Assert.Equal("1", game.CostEnerForReload.text);
@@ -237,13 +237,13 @@ public class LevelTests : Fixture
         Frames(2);
         Assert.True(Find<ShopMetods>("E_shop(Clone)").iAllreadyOpn);
         Assert.Equal("t1", Scene);
-        Assert.Equal(1, ProviderValue.GetEnergy());
+        Assert.Equal(0, ProviderValue.GetEnergy());
 
-        // One more energy from the shop, and the level starts again for one.
+        // One energy from the shop, and the level starts again for its cost of one.
         Command("click ShopMetods@E_shop(Clone).ByEnergy 1");
         Command("click GameProcessController.ReloadLevel");
         Assert.Equal("LoadLevel", Scene);
-        Assert.Equal(1, ProviderValue.GetEnergy());
+        Assert.Equal(0, ProviderValue.GetEnergy());
         Assert.True(RunUntil(() => Scene == "t1", 5));
         AssertNoErrors();
     }
