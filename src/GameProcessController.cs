@@ -3252,9 +3252,7 @@ public class GameProcessController : MonoBehaviour
         }
         else
         {
-            // Count − 1 as the exclusive upper bound means the last piece is never picked. With an
-            // empty list the range is (0,−1).
-            int a = UnityEngine.Random.Range(0, AllButtonInBoard.Count-1);
+            int a = UnityEngine.Random.Range(0, AllButtonInBoard.Count);
             ButtonInf btn = AllButtonInBoard[a];
             btn.CanDealDamage = true;
             btn.GetComponent<Collider>().enabled = false;
@@ -3275,7 +3273,7 @@ public class GameProcessController : MonoBehaviour
             ButtonInf btnToMove = null;
             if (New)
             {
-                int a = UnityEngine.Random.Range(0, AllButtonInBoard.Count - 1);
+                int a = UnityEngine.Random.Range(0, AllButtonInBoard.Count);
                 btnToMove = AllButtonInBoard[a];
             }
             else
@@ -3308,7 +3306,7 @@ public class GameProcessController : MonoBehaviour
                 }
                 else
                 {
-                    int a = UnityEngine.Random.Range(0, AllButtonInBoard.Count - 1);
+                    int a = UnityEngine.Random.Range(0, AllButtonInBoard.Count);
                     btnToMove = AllButtonInBoard[a];
                 }
             }
