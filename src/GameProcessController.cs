@@ -2247,6 +2247,10 @@ public class GameProcessController : MonoBehaviour
                     {
                         GoStepToBedPower.SetActive(true);
                     }
+                    else
+                    {
+                        GoStepToBedPower.SetActive(false);
+                    }
                 }
                 else
                 {
