@@ -166,11 +166,14 @@ public class HouseInfoChudik : MonoBehaviour {
             CostRes2 = costUp.GetCostR2(val._lvl);
 
 
-            // The crystal icon is only switched on here, never off, so it stays visible once any
-            // unaffordable character has been opened.
+            // The crystal icon shows while the upgrade is not affordable with resources alone.
             if (ProviderValue.GetRes1() < CostRes1 || ProviderValue.GetRes2() < CostRes2)
             {
                 ImageCrystal.SetActive(true);
+            }
+            else
+            {
+                ImageCrystal.SetActive(false);
             }
             CostRes1toUpgread.text = CostRes1.ToString();
             CostRes2toUpgread.text = CostRes2.ToString();
