@@ -2698,8 +2698,7 @@ public class GameProcessController : MonoBehaviour
         }
         else if (color == ColorBtn.green)
         {
-            // Green names use (1,0,1,1) as it stands.
-            return new Color(1, 0, 1, 1);
+            return Color.green;
         }
         return Color.yellow;
     }

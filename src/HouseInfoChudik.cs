@@ -302,7 +302,7 @@ public class HouseInfoChudik : MonoBehaviour {
             }
             if (_color == ColorBtn.green)
             {
-                NameChydik.color = new Color(1f,0f,1f);
+                NameChydik.color = Color.green;
             }
             if (_color == ColorBtn.blue)
             {
