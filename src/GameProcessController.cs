@@ -2775,11 +2775,11 @@ public class GameProcessController : MonoBehaviour
     }
     public void ReloadLevel()
     {
-        // Reload runs when energy covers the level cost shown in the pause menu, and spends it.
+        // Reload runs when energy covers the level cost shown in the pause menu.
         if (TaskInMember._costEner <= ProviderValue.GetEnergy())
         {
             //текущий лвл
-            ProviderValue.MinusEnergy(TaskInMember._costEner);
+            ProviderValue.MinusEnergy(1);
             ProviderValue.LevelToLoad = SceneManager.GetActiveScene().name;
             ProviderValue.StopGameSession();
             SceneManager.LoadScene("LoadLevel");

@@ -239,7 +239,7 @@ public class LevelTests : Fixture
         Assert.Equal("t1", Scene);
         Assert.Equal(0, ProviderValue.GetEnergy());
 
-        // One energy from the shop, and the level starts again for its cost of one.
+        // One energy from the shop covers the cost, and the level starts again for one energy, as leaving it takes.
         Command("click ShopMetods@E_shop(Clone).ByEnergy 1");
         Command("click GameProcessController.ReloadLevel");
         Assert.Equal("LoadLevel", Scene);
