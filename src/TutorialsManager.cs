@@ -142,7 +142,7 @@ public class TutorialsManager : MonoBehaviour
 
     public void OnClickLastButton()
     {
-        Invoke("OnClickLastButton", 1);
+        Invoke("Complete", 1);
     }
     #endregion
 

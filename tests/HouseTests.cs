@@ -131,6 +131,27 @@ public class HouseTests : Fixture
         AssertNoErrors();
     }
 
+    [Fact]
+    public void TheTutorialsLastButtonCompletesItASecondLater()
+    {
+        Start();
+        Run(3);
+        for (int i = 0; i < 5; i++)
+        {
+            ProviderValue.OpnNLvlPlus();
+        }
+        House();
+        TutorialsManager tutorial = Find<TutorialsManager>();
+        Assert.True(TutorialsManager.isShown);
+
+        Command("click TutorialsManager.OnClickLastButton");
+        Run(2);
+        Assert.False(TutorialsManager.isShown);
+        Assert.Equal(1, PlayerPrefs.GetInt("TreeTutorialIsShown"));
+        Assert.True(tutorial == null);
+        AssertNoErrors();
+    }
+
     // Opens the House from the map (starting the game first if it is not on the map).
     HouseInfoChudik House()
     {
