@@ -59,15 +59,15 @@ public class VideoRevard : MonoBehaviour
     }
     /// <summary>
     /// State resets only when the panel opens; the grey tint marks the spin as unavailable until
-    /// VideoEndShow.
+    /// VideoEndShow, and a spin still owed keeps the full colour.
     /// </summary>
     public void ShowRewardPanel()
     {
         if (!RewardPanel.activeSelf)
         {
-            RewardPanel.SetActive(!CanGetRevard);
+            RewardPanel.SetActive(true);
             BtnWachVideo.SetActive(!CanGetRevard);
-            spinBtnImg.color  = new Color(0.5f,0.5f,0.5f,0.75f);
+            spinBtnImg.color  = CanGetRevard ? new Color(1f, 1f, 1f, 1f) : new Color(0.5f,0.5f,0.5f,0.75f);
             AllreadySpinn = false;
         }
         

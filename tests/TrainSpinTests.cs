@@ -42,6 +42,10 @@ public class TrainSpinTests : Fixture
         Command("click VideoRevard.ShowRewardPanel");
         Command("click VideoRevard.ShowReclam");
         Run(1);
+        // Closed and opened again before the spin, the panel still offers it.
+        Command("click VideoRevard.HidePAnel");
+        Command("click VideoRevard.ShowRewardPanel");
+        Assert.True(video.RewardPanel.activeSelf);
         Assert.Equal(Color.white, video.spinBtnImg.color);
         int[] before = Wallet();
 
