@@ -168,19 +168,19 @@ public class VideoRevard : MonoBehaviour
         AllreadySpinn = false;
         if (Res1(Zroot))
         {
-            // E.g. GetOpnLvl 10: Range(150, 210) then integer /6 gives 25 to 34.
+            // E.g. GetOpnLvl 10: Range(150, 210) then /6 rounded up gives 25 to 35.
             int xMax = Mathf.CeilToInt(ProviderValue.GetOpnLvl() * 11 + 100);
             int xMin = Mathf.CeilToInt(ProviderValue.GetOpnLvl() * 5 + 100);
-            int count = Mathf.CeilToInt(UnityEngine.Random.Range(xMin, xMax) / 6);
+            int count = Mathf.CeilToInt(UnityEngine.Random.Range(xMin, xMax) / 6f);
             StartCoroutine(VinResShow(count, "Res1"));
             ProviderValue.PlusRes1(count);
         }
         else if (Res2(Zroot))
         {
-            // E.g. GetOpnLvl 20: Range(9, 16) then integer /6 gives 1 or 2.
+            // E.g. GetOpnLvl 20: Range(9, 16) then /6 rounded up gives 2 or 3.
             int xMax = Mathf.CeilToInt(ProviderValue.GetOpnLvl()/10*3 + 10);
             int xMin = Mathf.CeilToInt(ProviderValue.GetOpnLvl()/10*2 + 5);
-            int count = Mathf.CeilToInt(UnityEngine.Random.Range(xMin, xMax) / 6);
+            int count = Mathf.CeilToInt(UnityEngine.Random.Range(xMin, xMax) / 6f);
             StartCoroutine(VinResShow(count, "Res2"));
             ProviderValue.PlusRes2(count);
         }

@@ -70,11 +70,16 @@ public class TrainSpinTests : Fixture
         Assert.Equal(expected, Wallet());
         Assert.Single(video.TextAnumator.Triggers);
 
-        // The next video gives the next spin (VideoEndShow is what Cam calls when the ad ends).
+        // The next video gives the next spin (VideoEndShow is what Cam calls when the ad ends). With seed 1 the
+        // wheel stops at 89.5°, in a second-resource sector, which at level 1 pays 5 to 9 divided by 6 and rounded up: here 1.
         Command("click VideoRevard.VideoEndShow");
+        Random.InitState(1);
         Command("click VideoRevard.DoSpin");
         Run(6);
         Assert.Equal(2, video.TextAnumator.Triggers.Count);
+        Assert.Same(video.res2, video.Vinres.sprite);
+        Assert.Equal("+1", video.countVinsRes.text);
+        Assert.Equal(expected[1] + 1, ProviderValue.GetRes2());
         AssertNoErrors();
     }
 }
