@@ -122,10 +122,9 @@ public class TestValueChange : MonoBehaviour
         }
 
         // Reporting the position back can call MinesChudik if the slot is locked, which moves the
-        // strip further left.
+        // strip further left; the snap keeps running until the strip stands where the selection is.
         myComandor.SelectAnotherChydik(LastPosScrollbar, myColorValue);
 
-        StopCheckCuruntin();
         Strelki();
     }
     public void PlusChydik()

@@ -248,6 +248,22 @@ public class LevelTests : Fixture
         AssertNoErrors();
     }
 
+    [Fact]
+    public void APrestartStripSetToALockedCharacterSnapsToTheOneTheSelectionMovesTo()
+    {
+        Start();
+        Run(3);
+        Command("click NewMapController.ShowPrestartmenu 1");
+        TestValueChange green = Find<TestValueChange>("GreenTeam");
+
+        // Character 9 is locked, so the selection moves left to 8, the strip's first slot.
+        Command("click TestValueChange@GreenTeam.SetPositionToSelectedChydik 9");
+        Run(1);
+        Assert.Equal(8, PlayerPrefs.GetInt("MemberGreen"));
+        Assert.Equal(0f, green.myScroll.horizontalNormalizedPosition);
+        AssertNoErrors();
+    }
+
     // Opens the map, opens the levels up to this one (the map's "Lvl" button does what a won level does) and starts it from the map.
     GameProcessController Play(int level)
     {
