@@ -333,10 +333,15 @@ public class MainMenu : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Goal widgets are only switched on, never off, so a goal shown for a previous level stays
+	/// All goal widgets are switched off first, so a goal shown for a previous level does not stay
 	/// visible when a level without it is opened in the same menu.
 	/// </summary>
 	private void ReedTask(){
+		EnemyKill.SetActive (false);
+		CollRed.SetActive (false);
+		CollGreen.SetActive (false);
+		CollBlue.SetActive (false);
+		CollYellow.SetActive (false);
 		TaskrReedSerialization.LoadFile (PlayerPrefs.GetString ("LevelToLoad"));
 		TaskSerialized link = TaskrReedSerialization.TaskSet.TaskSet [0];
 

@@ -219,9 +219,11 @@ public class ToolsTests : Fixture
         menu.CollYellow = Goal("CollYellow", menu.SelectChydikMenu, out menu.NcolYellow);
         Frames(1);
 
+        // T1's red and blue goals are gone once level 2 is shown. T2: defeat one enemy and collect 4 yellows in 8 steps.
+        menu.ShowPreStartMenuAndSetLevel("1");
+        Assert.True(menu.CollRed.activeSelf && menu.CollBlue.activeSelf);
         menu.ShowPreStartMenuAndSetLevel("2");
 
-        // T2: defeat one enemy and collect 4 yellows in 8 steps.
         Assert.True(menu.SelectChydikMenu.activeSelf);
         Assert.Equal(new[] { true, false, false, false, true }, new[] { menu.EnemyKill, menu.CollRed, menu.CollBlue, menu.CollGreen, menu.CollYellow }.Select(g => g.activeSelf));
         Assert.Equal("1", menu.NEnemyCountKill.text);
