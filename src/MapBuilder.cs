@@ -5,7 +5,7 @@ using UnityEngine;
 public class MapBuilder : MonoBehaviour
 {
     ///Спрайт для постройки кнопки
-    public GameObject btn = new GameObject();
+    public GameObject btn;
     ///Лист кнопок
     public List<GameObject> Btns = new List<GameObject>();
     public List<Sprite> Numbers = new List<Sprite>();
@@ -13,6 +13,10 @@ public class MapBuilder : MonoBehaviour
     ///Спавн кнопок
     public void Spawn()
     {
+        if (btn == null)
+        {
+            btn = new GameObject();
+        }
         GameObject btnOblect = Instantiate(btn, Vector3.zero, Quaternion.identity) as GameObject;
         Btns.Add(btnOblect);
         // The name is the 1-based button count, which is what the map code parses as the level

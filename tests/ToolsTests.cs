@@ -95,6 +95,8 @@ public class ToolsTests : Fixture
     {
         Start();
         Run(3);
+        // The map's MapBuilder makes no object of its own before it spawns.
+        Assert.Null(GameObject.Find("New Game Object"));
 
         // MapBuilder (an editor tool) numbers each new button with digit sprites.
         MapBuilder builder = new GameObject("MapBuilder").AddComponent<MapBuilder>();
