@@ -276,6 +276,7 @@ public class TestValueChange : MonoBehaviour
         }
         else if(LastPosScrollbar == 1)
         {
+            LeftImg.color = new Color(1, 1, 1, 1);
             RightImg.color = new Color(1, 1, 1, 0);
         }
         else
