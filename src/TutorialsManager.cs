@@ -17,6 +17,7 @@ public class TutorialsManager : MonoBehaviour
     public static bool isShown;
 
     private int activeHint;
+    private Coroutine backPlateFader;
 
     public int showTreeTutorialAfterLvl = 5;
     
@@ -49,20 +50,20 @@ public class TutorialsManager : MonoBehaviour
     #region BackPlate
     public void HideBackPlate()
     {
-        StopCoroutine("BackPlateFader");
-        StartCoroutine(BackPlateFader(0));
+        if (backPlateFader != null) StopCoroutine(backPlateFader);
+        backPlateFader = StartCoroutine(BackPlateFader(0));
     }
     public void ShowBackPlate()
     {
         backPlate.gameObject.SetActive(true);
-        StopCoroutine("BackPlateFader");
-        StartCoroutine(BackPlateFader(0.5f));
+        if (backPlateFader != null) StopCoroutine(backPlateFader);
+        backPlateFader = StartCoroutine(BackPlateFader(0.5f));
     }
 
     public void DisableBackPlate()
     {
-        StopCoroutine("BackPlateFader");
-        StartCoroutine(BackPlateFader(0, 1f, () =>
+        if (backPlateFader != null) StopCoroutine(backPlateFader);
+        backPlateFader = StartCoroutine(BackPlateFader(0, 1f, () =>
         {
             StopCoroutine("BackPlateFader");
             backPlate.gameObject.SetActive(false);
