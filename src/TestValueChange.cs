@@ -122,7 +122,8 @@ public class TestValueChange : MonoBehaviour
         }
 
         // Reporting the position back can call MinesChudik if the slot is locked, which moves the
-        // strip further left; the snap keeps running until the strip stands where the selection is.
+        // strip further left; the snap it starts keeps running until the strip stands there.
+        StopCheckCuruntin();
         myComandor.SelectAnotherChydik(LastPosScrollbar, myColorValue);
 
         Strelki();
