@@ -350,7 +350,7 @@ public class Client : Singleton<Client>
 					callback();
 				yield break;
 			}
-			yield return download;
+			yield return null;
 		}
 
 		if ((download.error == null) && !String.IsNullOrEmpty(download.text))
@@ -442,7 +442,7 @@ public class Client : Singleton<Client>
 					callback();
 				yield break;
 			}
-			yield return upload;
+			yield return null;
 		}
 
 		if (callback != null)
@@ -470,7 +470,7 @@ public class Client : Singleton<Client>
 					callback(null, null);
 				yield break;
 			}
-			yield return download;
+			yield return null;
 		}
 
 		string id = null;
