@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -134,7 +135,7 @@ public class Client : Singleton<Client>
 
 	void Init()
 	{
-		PlayerPrefs.SetString("SAVE_TIME", DateTime.MinValue.ToString());
+		PlayerPrefs.SetString("SAVE_TIME", DateTime.MinValue.ToString(CultureInfo.InvariantCulture));
 		lastUpload = DateTime.MinValue;
 
 		inited = false;
@@ -259,7 +260,7 @@ public class Client : Singleton<Client>
 	{
 		PlayerPrefs.Save();
 		Dictionary<string, object> data = new Dictionary<string, object>();
-		data.Add("SAVE_TIME", DateTime.Now.ToString());
+		data.Add("SAVE_TIME", DateTime.Now.ToString(CultureInfo.InvariantCulture));
 		data.Add("ID", SystemInfo.deviceUniqueIdentifier);
 		data.Add("L", ProviderValue.GetOpnLvl());
 		data.Add("E", ProviderValue.GetEnergy());
@@ -322,7 +323,7 @@ public class Client : Singleton<Client>
 
 			if (loadSaveAfterFBLogin || (string.IsNullOrEmpty(time) ||
 				string.IsNullOrEmpty(PlayerPrefs.GetString("SAVE_TIME")) || 
-				DateTime.Parse(time).CompareTo(DateTime.Parse(PlayerPrefs.GetString("SAVE_TIME"))) > 0 ))
+				DateTime.Parse(time, CultureInfo.InvariantCulture).CompareTo(DateTime.Parse(PlayerPrefs.GetString("SAVE_TIME"), CultureInfo.InvariantCulture)) > 0 ))
 			{
 				this.StopCoroutine("DownloadCoroutine");
 				this.StartCoroutine(DownloadCoroutine(loal_action));

@@ -1,5 +1,6 @@
 // Start-up, the cloud save and energy, run from the start.
 using System;
+using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -12,6 +13,19 @@ public class StartupSaveEnergyTests : Fixture
         Click("NewMapController.StartLevel");
         Click("SimpleLoader.LoadLevel");
         Assert.True(RunUntil(() => Scene == "TrainLevel"));
+    }
+
+    // Starts, logs in to Facebook and adds gold, which uploads the save; the gold it ends with.
+    int StartLogInAndUploadMoreGold()
+    {
+        Start();
+        Run(3);
+        Click("FacebookManager.LoginButton");
+        Assert.True(RunUntil(() => Scene == "Menu" && Client.inited && Find<ResourVisabler>() != null));
+        Command("gui Plus");
+        int gold = ProviderValue.GetGold();
+        Run(2);
+        return gold;
     }
 
     [Fact]
@@ -39,13 +53,7 @@ public class StartupSaveEnergyTests : Fixture
     public void AGoldChangeUploadsTheSaveTheSameUserOnAnotherDeviceDownloadsItAndAnUploadFindingItTakesIt()
     {
         string first = DataPath;
-        Start();
-        Run(3);
-        Click("FacebookManager.LoginButton");
-        Assert.True(RunUntil(() => Scene == "Menu" && Client.inited && Find<ResourVisabler>() != null));
-        Command("gui Plus");
-        int gold = ProviderValue.GetGold();
-        Run(2);
+        int gold = StartLogInAndUploadMoreGold();
 
         Restart(NewFolder(), "second-device");
         Run(3);
@@ -68,6 +76,27 @@ public class StartupSaveEnergyTests : Fixture
         Command("gui Plus");
         Run(6);
         Assert.Equal(2, ProviderValue.GetOpnLvl());
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void ASaveUploadedUnderOneCultureIsReadAtTheNextStartUnderAnother()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            int gold = StartLogInAndUploadMoreGold();
+
+            CultureInfo.CurrentCulture = new CultureInfo("ar-SA");
+            Restart();
+            Assert.True(RunUntil(() => Scene == "Menu" && Client.inited));
+            Assert.Equal(gold, ProviderValue.GetGold());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
         AssertNoErrors();
     }
 
