@@ -66,7 +66,7 @@ public class FacebookManager : MonoBehaviour
 		{
 			OnInit = null;
 			OnInit += LoginNow;
-			FB.Init();
+			FB.Init(onEndInit);
 		}
 	}
 

@@ -92,6 +92,16 @@ public class OptionsTests : Fixture
     }
 
     [Fact]
+    public void LoginButtonBeforeTheStartHasInitializedFacebookSignsInOnceItIs()
+    {
+        Start();
+        Click("FacebookManager.LoginButton");
+        Assert.Equal(Game.FacebookUserId, FacebookManager.GetID());
+        Assert.True(RunUntil(() => Scene == "Menu" && Client.inited));
+        AssertNoErrors();
+    }
+
+    [Fact]
     public void OfflineCallLoginAndTryShareShowTheOfflinePanelOnlineTryShareLogsInAndShares()
     {
         StartAndOpen("CallFbPanel");
