@@ -260,9 +260,9 @@ public static class MenuScenes
         LocText("Text", shop.LoadPanel, "AtName44");
         // The older crystal exchange (CrystalShop.ByCrystal): without enough gold it opens this gold shop panel.
         cam.AddComponent<CrystalShop>().GoldShopAnim = Panel("GoldShopPanel", parent, true).AddComponent<Animator>();
-        // Looked up by tag and activated by OptionsPanelsMetods.CallLogin and FbShare.TryShare when
-        // offline; FindWithTag finds only active objects, so it stays active.
-        Panel("InternetOfflinePanel", canvas, true, "InternetOfflinePanel");
+        // Hidden until OptionsPanelsMetods.CallLogin or FbShare.TryShare, offline, finds it by tag
+        // under the canvas and shows it.
+        Panel("InternetOfflinePanel", canvas, false, "InternetOfflinePanel");
         return shop;
     }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using com.adjust.sdk;
 using Facebook.Unity;
@@ -33,9 +34,9 @@ public class FbShare : MonoBehaviour {
         }
         else
         {
-            // FindWithTag only finds active objects, so this needs the panel active in the scene
-            // already.
-            GameObject.FindWithTag("InternetOfflinePanel").SetActive(true);
+            // The object tagged InternetOfflinePanel under this button's root is shown; it is
+            // looked up among inactive objects too, since it is hidden until needed.
+            transform.root.GetComponentsInChildren<Transform>(true).First(t => t.CompareTag("InternetOfflinePanel")).gameObject.SetActive(true);
         }
         
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Facebook.Unity;
 
 // класс, содержащий методы для панелей(настроек и переключения языков)
@@ -226,9 +227,9 @@ public class OptionsPanelsMetods : MonoBehaviour
             }
             else
             {
-                // Needs an object tagged InternetOfflinePanel that is active, since FindWithTag
-                // does not return inactive objects.
-                GameObject.FindWithTag("InternetOfflinePanel").SetActive(true);
+                // The object tagged InternetOfflinePanel under this panel's root is shown; it is
+                // looked up among inactive objects too, since it is hidden until needed.
+                transform.root.GetComponentsInChildren<Transform>(true).First(t => t.CompareTag("InternetOfflinePanel")).gameObject.SetActive(true);
             }
         }
         else

@@ -106,9 +106,13 @@ public class OptionsTests : Fixture
     {
         StartAndOpen("CallFbPanel");
         Command("net off");
+        // The offline panel is hidden until shown, and hidden again by its close button.
         Click("OptionsPanelsMetods.CallLogin");
+        GameObject offline = GameObject.FindWithTag("InternetOfflinePanel");
+        Assert.NotNull(offline);
+        offline.SetActive(false);
         Click("FbShare.TryShare");
-        Assert.True(GameObject.FindWithTag("InternetOfflinePanel").activeSelf);
+        Assert.True(offline.activeSelf);
         Assert.True(string.IsNullOrEmpty(FacebookManager.GetID()));
         Assert.Empty(FB.Shares);
 

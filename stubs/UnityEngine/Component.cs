@@ -62,6 +62,17 @@ namespace UnityEngine
         {
             return attachedTo != null && attachedTo.tag == tag;
         }
+
+        // This object and its children, depth first; inactive ones too when includeInactive is set.
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> found = new List<T>();
+            if (transform != null)
+            {
+                transform.CollectInChildren(found, includeInactive);
+            }
+            return found.ToArray();
+        }
     }
 
     public class Behaviour : Component
@@ -202,6 +213,30 @@ namespace UnityEngine
                 current = next;
             }
             return current;
+        }
+
+        public Transform root
+        {
+            get { return parentValue == null ? this : parentValue.root; }
+        }
+
+        internal void CollectInChildren<T>(List<T> found, bool includeInactive)
+        {
+            if (!includeInactive && !gameObject.activeInHierarchy)
+            {
+                return;
+            }
+            foreach (Component c in gameObject.components)
+            {
+                if (!c.destroyed && c is T t)
+                {
+                    found.Add(t);
+                }
+            }
+            foreach (Transform child in children)
+            {
+                child.CollectInChildren(found, includeInactive);
+            }
         }
 
         // Depth first over this object and its children, active objects only.
