@@ -232,7 +232,7 @@ public class LocalNotificationsController : Singleton<LocalNotificationsControll
                    notification["android_sound"] = "nil"; 
                 }
                 
-                notification["send_after"]= n.time.ToUniversalTime().ToString("U");
+                notification["send_after"]= n.time.ToUniversalTime().ToString("u");
                 OneSignal.PostNotification(notification,
                     responseSuccess =>
                     {

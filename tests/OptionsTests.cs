@@ -1,6 +1,7 @@
 // Options, language, Facebook, the share, notifications, the rate prompt and analytics, run from the start.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using com.adjust.sdk;
 using Facebook.Unity;
@@ -139,13 +140,14 @@ public class OptionsTests : Fixture
         DateTime date = DateTime.Parse(ProviderValue.GetNotificationDate("DAILY_NOTIFICATION"));
         Assert.InRange(date, DateTime.Now, DateTime.Now.AddDays(1));
         Assert.Equal(20, date.Hour);
-        Assert.Equal(date.ToUniversalTime().ToString("U"), daily["send_after"]);
+        // The UTC time, marked as UTC, in a form that no device language changes.
+        Assert.Equal(date.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss'Z'", CultureInfo.InvariantCulture), daily["send_after"]);
         Assert.Equal(daily["id"], ProviderValue.GetNotificationId("DAILY_NOTIFICATION"));
 
         ProviderValue.MinusEnergy(ProviderValue.GetEnergy());
         Assert.True(RunUntil(() => Posted("EnergyNotification").Count > 0));
         Dictionary<string, object> energy = Assert.Single(Posted("EnergyNotification"));
-        Assert.Equal(ProviderValue.GetEnergyRestoreDataTime().ToUniversalTime().ToString("U"), energy["send_after"]);
+        Assert.Equal(ProviderValue.GetEnergyRestoreDataTime().ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss'Z'", CultureInfo.InvariantCulture), energy["send_after"]);
         Assert.Single(Posted("DailyNotification"));
         AssertNoErrors();
     }
