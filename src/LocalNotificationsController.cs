@@ -79,8 +79,9 @@ public class LocalNotificationsController : Singleton<LocalNotificationsControll
     }
 
     /// <summary>
-    /// Each DELETE gets about 2 s. If it is unfinished or failed, a new attempt starts, and this
-    /// repeats until one succeeds.
+    /// Each DELETE gets about 2 s. If it is unfinished or failed to connect, a new attempt starts,
+    /// and this repeats until one is answered; an error answer, such as for a reminder already
+    /// delivered, is final.
     /// </summary>
     IEnumerator ClearResponseCoroutine(string id)
     {
@@ -99,7 +100,7 @@ public class LocalNotificationsController : Singleton<LocalNotificationsControll
             yield return null;
         }
 
-        if (!wr.isDone || !string.IsNullOrEmpty(wr.error) || wr.isNetworkError || wr.isHttpError)
+        if (!wr.isDone || wr.isNetworkError)
         {
             StartCoroutine(ClearResponseCoroutine(id));
         }
