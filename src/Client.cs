@@ -347,6 +347,7 @@ public class Client : Singleton<Client>
 			elapsedTime += Time.deltaTime;
 			if (elapsedTime > maxDownloadTime)
 			{
+				download.Dispose();
 				if (callback != null)
 					callback();
 				yield break;
@@ -357,9 +358,9 @@ public class Client : Singleton<Client>
 		if ((download.error == null) && !String.IsNullOrEmpty(download.text))
 		{
 			File.WriteAllText(saveDataPath, download.text);
-			download.Dispose();
-			download = null;
 		}
+		download.Dispose();
+		download = null;
 
 		if (callback != null)
 			callback();
@@ -425,12 +426,14 @@ public class Client : Singleton<Client>
 		yield return localFile;
 		if (localFile.error != null)
 		{
+			localFile.Dispose();
 			if (callback != null)
 				callback();
 			yield break;
 		}
 		WWWForm postForm = new WWWForm();
 		postForm.AddBinaryData("data", localFile.bytes, saveDataPath, "text/plain");
+		localFile.Dispose();
 
 		var url = uploadURL + "action=1" + "&id=" + FacebookManager.GetID();
 		WWW upload = new WWW(url, postForm);
@@ -439,12 +442,14 @@ public class Client : Singleton<Client>
 			elapsedTime += Time.deltaTime;
 			if (elapsedTime > maxDownloadTime)
 			{
+				upload.Dispose();
 				if (callback != null)
 					callback();
 				yield break;
 			}
 			yield return null;
 		}
+		upload.Dispose();
 
 		if (callback != null)
 			callback();
@@ -467,6 +472,7 @@ public class Client : Singleton<Client>
 			elapsedTime += Time.deltaTime;
 			if (elapsedTime > maxDownloadTime)
 			{
+				download.Dispose();
 				if (callback != null)
 					callback(null, null);
 				yield break;
@@ -483,10 +489,9 @@ public class Client : Singleton<Client>
 
 			id = json["ID"].Value;
 			time = json["SAVE_TIME"].Value;
-
-			download.Dispose();
-			download = null;
 		}
+		download.Dispose();
+		download = null;
 
 		if (callback != null)
 			callback(id, time);
