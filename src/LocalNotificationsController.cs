@@ -104,6 +104,7 @@ public class LocalNotificationsController : Singleton<LocalNotificationsControll
         {
             StartCoroutine(ClearResponseCoroutine(id));
         }
+        wr.Dispose();
     }
 
     public void ClearAllNotification()

@@ -199,7 +199,7 @@ namespace UnityEngine.Networking
 {
     using System.Net.Http;
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         readonly string url;
         readonly string method;
@@ -240,6 +240,10 @@ namespace UnityEngine.Networking
         public string error
         {
             get { return isDone ? call.error : null; }
+        }
+
+        public void Dispose()
+        {
         }
     }
 
