@@ -43,6 +43,11 @@ public class FbShare : MonoBehaviour {
         
     }
 
+    void OnDestroy()
+    {
+        FacebookManager.OnLogin -= ShareNew;
+    }
+
     void ShareNew()
     {
         FacebookManager.OnLogin -= ShareNew;
