@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Networking;
 
@@ -124,7 +125,7 @@ public class LocalNotificationsController : Singleton<LocalNotificationsControll
         if (!string.IsNullOrEmpty(time)) //if exists such notification
         {
             //не акутальное, отменяем уведомление и создаем новое
-            if (DateTime.Compare(DateTime.Parse(time), DateTime.Now) < 0)
+            if (DateTime.Compare(DateTime.Parse(time, CultureInfo.InvariantCulture), DateTime.Now) < 0)
             { 
                 ProviderValue.ClearNotification(name); //будет заново создано
                 return true;
@@ -140,7 +141,7 @@ public class LocalNotificationsController : Singleton<LocalNotificationsControll
         var time = ProviderValue.GetNotificationDate(n.name);
         if (!string.IsNullOrEmpty(time)) //if exists such notification
         {
-            if (DateTime.Compare(DateTime.Parse(time), n.time) == 0)
+            if (DateTime.Compare(DateTime.Parse(time, CultureInfo.InvariantCulture), n.time) == 0)
                 return true;
         }
         return false;
@@ -172,21 +173,21 @@ public class LocalNotificationsController : Singleton<LocalNotificationsControll
         {
             // Delays of 1, 2 and 3 s spread the three delete requests apart.
             ClearNotification("DAILY_NOTIFICATION", 1f);
-            RegisterNotification("DAILY_NOTIFICATION", "DailyNotification", DateTime.Parse(date));
+            RegisterNotification("DAILY_NOTIFICATION", "DailyNotification", DateTime.Parse(date, CultureInfo.InvariantCulture));
         }
         
         var date1 = ProviderValue.GetNotificationDate("ENERGY_NOTIFICATION");
         if (!string.IsNullOrEmpty(date1)) //существует такое уведомление
         {
             ClearNotification("ENERGY_NOTIFICATION", 2f);
-            RegisterNotification("ENERGY_NOTIFICATION", "EnergyNotification", DateTime.Parse(date1));
+            RegisterNotification("ENERGY_NOTIFICATION", "EnergyNotification", DateTime.Parse(date1, CultureInfo.InvariantCulture));
         }
         
         var date2 = ProviderValue.GetNotificationDate("REWARD_NOTIFICATION");
         if (!string.IsNullOrEmpty(date2)) //существует такое уведомление
         {
             ClearNotification("REWARD_NOTIFICATION", 3f);
-            RegisterNotification("REWARD_NOTIFICATION", "RewardNotification", DateTime.Parse(date2));
+            RegisterNotification("REWARD_NOTIFICATION", "RewardNotification", DateTime.Parse(date2, CultureInfo.InvariantCulture));
         }
         
         Client.Instance.SaveAndUpload(null, false);

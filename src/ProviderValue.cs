@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using com.adjust.sdk;
 
 /// <summary>
@@ -56,7 +57,7 @@ public static class ProviderValue
     public static void RegisterNotification(Notification n, string id)
     {
         PlayerPrefs.SetString(n.name, id);
-        PlayerPrefs.SetString(n.name + "_DATE", n.time.ToString());
+        PlayerPrefs.SetString(n.name + "_DATE", n.time.ToString(CultureInfo.InvariantCulture));
         Client.Instance.SaveAndUpload();
     }
 

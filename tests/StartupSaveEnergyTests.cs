@@ -92,6 +92,8 @@ public class StartupSaveEnergyTests : Fixture
             Restart();
             Assert.True(RunUntil(() => Scene == "Menu" && Client.inited));
             Assert.Equal(gold, ProviderValue.GetGold());
+            // The reminders' dates come with the save; the next post reads them.
+            Run(6);
         }
         finally
         {
@@ -116,7 +118,7 @@ public class StartupSaveEnergyTests : Fixture
 
         DateTime restore = ProviderValue.GetEnergyRestoreDataTime();
         Assert.InRange(restore, spent.AddSeconds(20 * 600 - 1), DateTime.Now.AddSeconds(20 * 600));
-        Assert.Equal(restore.ToString(), ProviderValue.GetNotificationDate("ENERGY_NOTIFICATION"));
+        Assert.Equal(restore.ToString(CultureInfo.InvariantCulture), ProviderValue.GetNotificationDate("ENERGY_NOTIFICATION"));
         var res = Find<ResourVisabler>();
         Assert.Equal("0/20", res.Energy.text);
         Assert.Matches(@"^0\d:\d\d$", res.TimeResetValue.text);
