@@ -1631,7 +1631,7 @@ public class GameProcessController : MonoBehaviour
                                     Vector3 pos = new Vector3(j, i, 0);
                                     //спаунем объект с кнопкой
                                     GameObject go =
-                                        Instantiate(spawnButton, pos, Quaternion.identity) as GameObject;
+                                        Instantiate(spawnButton, pos, Quaternion.identity);
                                     //берём компонент
                                     ButtonInf btn = go.GetComponent<ButtonInf>();
                                     //изменяем к какому списку и к какой четности принадлежит
@@ -1658,7 +1658,7 @@ public class GameProcessController : MonoBehaviour
                                     Vector3 pos =
                                         new Vector3(j, i, 0);
                                     GameObject go =
-                                        Instantiate(spawnButton, pos, Quaternion.identity) as GameObject;
+                                        Instantiate(spawnButton, pos, Quaternion.identity);
                                     ButtonInf btn = go.GetComponent<ButtonInf>();
                                     btn.RowH = i;
                                     btn.RowV = j;
@@ -1704,7 +1704,7 @@ public class GameProcessController : MonoBehaviour
                                     Vector3 pos =
                                         new Vector3(j, i, 0);
                                     GameObject go =
-                                        Instantiate(spawnButton, pos, Quaternion.identity) as GameObject;
+                                        Instantiate(spawnButton, pos, Quaternion.identity);
                                     ButtonInf btn = go.GetComponent<ButtonInf>();
                                     //изменяем к какому списку и к какой четности принадлежит
                                     btn.RowH = i;
@@ -1735,7 +1735,7 @@ public class GameProcessController : MonoBehaviour
                                 Vector3 pos = new Vector3(j, i, 0);
                                 //спаунем объект с кнопкой
                                 GameObject go =
-                                    Instantiate(spawnButton, pos, Quaternion.identity) as GameObject;
+                                    Instantiate(spawnButton, pos, Quaternion.identity);
                                 //берём компонент
                                 ButtonInf btn =
                                     go.GetComponent<ButtonInf>();
@@ -1790,7 +1790,7 @@ public class GameProcessController : MonoBehaviour
                                 Vector3 pos = new Vector3(j, i, 0);
                                 //спаунем объект с кнопкой
                                 GameObject go =
-                                    Instantiate(spawnButton, pos, Quaternion.identity) as GameObject;
+                                    Instantiate(spawnButton, pos, Quaternion.identity);
                                 //берём компонент
                                 ButtonInf btn =
                                     go.GetComponent<ButtonInf>();
@@ -1862,7 +1862,7 @@ public class GameProcessController : MonoBehaviour
                         // a one-HP soft obstacle like crystals placed at level load.
                         ColorBtn chidk = GameLogicprovider.spColor(TaskInMember._chDrop);
                         GameObject go =
-                            Instantiate(spawnButton, posOnFild, Quaternion.identity) as GameObject;
+                            Instantiate(spawnButton, posOnFild, Quaternion.identity);
                         ButtonInf btn = go.GetComponent<ButtonInf>();
                         btn.MyPos.Height = pos;
                         btn.MyPos.Vight = i;
