@@ -617,8 +617,7 @@ public class GameProcessController : MonoBehaviour
         {
             redCharacter = true;
             ChydikiSerialized a = ChydikireedSerialization.ChydikiSet.ChydikiSet[PlayerPrefs.GetInt("MemberRed")];
-            int check = PlayerPrefs.GetInt("MemberRed");
-            a = GameLogicprovider.GetChydikStatForlevel(a, check);
+            a = GameLogicprovider.GetChydikStatForlevel(a, PlayerPrefs.GetInt("MemberRed"));
             redType = a._bomb;
             if (redType == TypeBomb.ColorCubeBomb)
             {
@@ -642,8 +641,7 @@ public class GameProcessController : MonoBehaviour
         {
             blueCharacer = true;
             ChydikiSerialized c = ChydikireedSerialization.ChydikiSet.ChydikiSet[PlayerPrefs.GetInt("MemberBlue")];
-            int check = PlayerPrefs.GetInt("MemberBlue");
-            c = GameLogicprovider.GetChydikStatForlevel(c, check);
+            c = GameLogicprovider.GetChydikStatForlevel(c, PlayerPrefs.GetInt("MemberBlue"));
             blueType = c._bomb;
             if (blueType == TypeBomb.ColorCubeBomb)
             {
@@ -667,8 +665,7 @@ public class GameProcessController : MonoBehaviour
         {
             greenCharacter = true;
             ChydikiSerialized e = ChydikireedSerialization.ChydikiSet.ChydikiSet[PlayerPrefs.GetInt("MemberGreen")];
-            int check = PlayerPrefs.GetInt("MemberGreen");
-            e = GameLogicprovider.GetChydikStatForlevel(e, check);
+            e = GameLogicprovider.GetChydikStatForlevel(e, PlayerPrefs.GetInt("MemberGreen"));
             greenType = e._bomb;
             if (greenType == TypeBomb.ColorCubeBomb)
             {
@@ -692,8 +689,7 @@ public class GameProcessController : MonoBehaviour
         {
             yellowCharacter = true;
             ChydikiSerialized h = ChydikireedSerialization.ChydikiSet.ChydikiSet[PlayerPrefs.GetInt("MemberYellow")];
-            int check = PlayerPrefs.GetInt("MemberYellow");
-            h = GameLogicprovider.GetChydikStatForlevel(h, check);
+            h = GameLogicprovider.GetChydikStatForlevel(h, PlayerPrefs.GetInt("MemberYellow"));
             yellowType = h._bomb;
             if (yellowType == TypeBomb.ColorCubeBomb)
             {
@@ -2102,8 +2098,7 @@ public class GameProcessController : MonoBehaviour
                   UnityEngine.Random.Range(10, 15));
             NeedHealEnemy = true;
             StartCoroutine("HealEnemy");
-            int a = UnityEngine.Random.Range(15, 20);
-            GetComponent<GameFieldResourseVisabler>().InrageAngry(a);
+            GetComponent<GameFieldResourseVisabler>().InrageAngry(UnityEngine.Random.Range(15, 20));
             SoundControl.EnemyGetPowerSound();
         }
     }
@@ -2271,8 +2266,7 @@ public class GameProcessController : MonoBehaviour
             if (Dmg > 0 && noLast)
             {
                 MobHp.text = MobHealP.ToString() + " / " + Dmg.ToString();
-                float reedyHp = MobHealP - Dmg;
-                MobHpVisabler.value = reedyHp;
+                MobHpVisabler.value = MobHealP - Dmg;
             }
             else if (noLast)
             {
