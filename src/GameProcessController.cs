@@ -616,18 +616,18 @@ public class GameProcessController : MonoBehaviour
         if (PlayerPrefs.GetInt("MemberRed") > -1)
         {
             redCharacter = true;
-            ChydikiSerialized a = ChydikireedSerialization.ChydikiSet.ChydikiSet[PlayerPrefs.GetInt("MemberRed")];
-            a = GameLogicprovider.GetChydikStatForlevel(a, PlayerPrefs.GetInt("MemberRed"));
-            redType = a._bomb;
+            ChydikiSerialized redChydik = ChydikireedSerialization.ChydikiSet.ChydikiSet[PlayerPrefs.GetInt("MemberRed")];
+            redChydik = GameLogicprovider.GetChydikStatForlevel(redChydik, PlayerPrefs.GetInt("MemberRed"));
+            redType = redChydik._bomb;
             if (redType == TypeBomb.ColorCubeBomb)
             {
                 RedColorBomb = true;
             }
-            redRange = a._rangeBomb;
-            dmgForRed = a._dmg;
-            valueForRedCollected = a._needCollectedForBomb;
+            redRange = redChydik._rangeBomb;
+            dmgForRed = redChydik._dmg;
+            valueForRedCollected = redChydik._needCollectedForBomb;
             InfoChydikiGameField.SetActivePanelForColor(ColorBtn.red);
-            InfoChydikiGameField.SetValueForColorPanel(ColorBtn.red, a._name, dmgForRed, redType, a._lvl);
+            InfoChydikiGameField.SetValueForColorPanel(ColorBtn.red, redChydik._name, dmgForRed, redType, redChydik._lvl);
             ChudikRedInBoard = Instantiate(Chydiki[PlayerPrefs.GetInt("MemberRed")], redSpPos, Quaternion.identity);
             RedAnim = ChudikRedInBoard.GetComponent<Animator>();
             myAnim.RedAnim = RedAnim;
@@ -640,18 +640,18 @@ public class GameProcessController : MonoBehaviour
         if (PlayerPrefs.GetInt("MemberBlue") > -1)
         {
             blueCharacer = true;
-            ChydikiSerialized c = ChydikireedSerialization.ChydikiSet.ChydikiSet[PlayerPrefs.GetInt("MemberBlue")];
-            c = GameLogicprovider.GetChydikStatForlevel(c, PlayerPrefs.GetInt("MemberBlue"));
-            blueType = c._bomb;
+            ChydikiSerialized blueChydik = ChydikireedSerialization.ChydikiSet.ChydikiSet[PlayerPrefs.GetInt("MemberBlue")];
+            blueChydik = GameLogicprovider.GetChydikStatForlevel(blueChydik, PlayerPrefs.GetInt("MemberBlue"));
+            blueType = blueChydik._bomb;
             if (blueType == TypeBomb.ColorCubeBomb)
             {
                 BlueColorBomb = true;
             }
-            blueRange = c._rangeBomb;
-            dmgForBlue = c._dmg;
-            valueForBlueCollected = c._needCollectedForBomb;
+            blueRange = blueChydik._rangeBomb;
+            dmgForBlue = blueChydik._dmg;
+            valueForBlueCollected = blueChydik._needCollectedForBomb;
             InfoChydikiGameField.SetActivePanelForColor(ColorBtn.blue);
-            InfoChydikiGameField.SetValueForColorPanel(ColorBtn.blue, c._name, dmgForBlue, blueType, c._lvl);
+            InfoChydikiGameField.SetValueForColorPanel(ColorBtn.blue, blueChydik._name, dmgForBlue, blueType, blueChydik._lvl);
             ChudikBlueInBoard = Instantiate(Chydiki[PlayerPrefs.GetInt("MemberBlue")], blueSpPos, Quaternion.identity);
             BlueAnim = ChudikBlueInBoard.GetComponent<Animator>();
             myAnim.BlueAnim = BlueAnim;
@@ -664,18 +664,18 @@ public class GameProcessController : MonoBehaviour
         if (PlayerPrefs.GetInt("MemberGreen") > -1)
         {
             greenCharacter = true;
-            ChydikiSerialized e = ChydikireedSerialization.ChydikiSet.ChydikiSet[PlayerPrefs.GetInt("MemberGreen")];
-            e = GameLogicprovider.GetChydikStatForlevel(e, PlayerPrefs.GetInt("MemberGreen"));
-            greenType = e._bomb;
+            ChydikiSerialized greenChydik = ChydikireedSerialization.ChydikiSet.ChydikiSet[PlayerPrefs.GetInt("MemberGreen")];
+            greenChydik = GameLogicprovider.GetChydikStatForlevel(greenChydik, PlayerPrefs.GetInt("MemberGreen"));
+            greenType = greenChydik._bomb;
             if (greenType == TypeBomb.ColorCubeBomb)
             {
                 GreenColorBomb = true;
             }
-            greenRange = e._rangeBomb;
-            dmgForGreen = e._dmg;
-            valueForGreenCollected = e._needCollectedForBomb;
+            greenRange = greenChydik._rangeBomb;
+            dmgForGreen = greenChydik._dmg;
+            valueForGreenCollected = greenChydik._needCollectedForBomb;
             InfoChydikiGameField.SetActivePanelForColor(ColorBtn.green);
-            InfoChydikiGameField.SetValueForColorPanel(ColorBtn.green, e._name, dmgForGreen, greenType, e._lvl);
+            InfoChydikiGameField.SetValueForColorPanel(ColorBtn.green, greenChydik._name, dmgForGreen, greenType, greenChydik._lvl);
             ChudikGreenInBoard = Instantiate(Chydiki[PlayerPrefs.GetInt("MemberGreen")], greenSpPos, Quaternion.identity);
             GreenAnim = ChudikGreenInBoard.GetComponent<Animator>();
             myAnim.GreenAnim = GreenAnim;
@@ -688,18 +688,18 @@ public class GameProcessController : MonoBehaviour
         if (PlayerPrefs.GetInt("MemberYellow") > -1)
         {
             yellowCharacter = true;
-            ChydikiSerialized h = ChydikireedSerialization.ChydikiSet.ChydikiSet[PlayerPrefs.GetInt("MemberYellow")];
-            h = GameLogicprovider.GetChydikStatForlevel(h, PlayerPrefs.GetInt("MemberYellow"));
-            yellowType = h._bomb;
+            ChydikiSerialized yellowChydik = ChydikireedSerialization.ChydikiSet.ChydikiSet[PlayerPrefs.GetInt("MemberYellow")];
+            yellowChydik = GameLogicprovider.GetChydikStatForlevel(yellowChydik, PlayerPrefs.GetInt("MemberYellow"));
+            yellowType = yellowChydik._bomb;
             if (yellowType == TypeBomb.ColorCubeBomb)
             {
                 YellowColorBomb = true;
             }
-            yellowRange = h._rangeBomb;
-            dmgForYellow = h._dmg;
-            valueForYellowCollected = h._needCollectedForBomb;
+            yellowRange = yellowChydik._rangeBomb;
+            dmgForYellow = yellowChydik._dmg;
+            valueForYellowCollected = yellowChydik._needCollectedForBomb;
             InfoChydikiGameField.SetActivePanelForColor(ColorBtn.yellow);
-            InfoChydikiGameField.SetValueForColorPanel(ColorBtn.yellow, h._name, dmgForYellow, yellowType, h._lvl);
+            InfoChydikiGameField.SetValueForColorPanel(ColorBtn.yellow, yellowChydik._name, dmgForYellow, yellowType, yellowChydik._lvl);
             ChudikYellowInBoard = Instantiate(Chydiki[PlayerPrefs.GetInt("MemberYellow")], yellowSpPos, Quaternion.identity);
             YellowAnim = ChudikYellowInBoard.GetComponent<Animator>();
             myAnim.YellowAnim = YellowAnim;
