@@ -2198,10 +2198,10 @@ public class GameProcessController : MonoBehaviour
                     if (EnemyToKill == 1)
                     {
                         // ReturnNewChydik returns −64 when there is no character to unlock.
-                        int a = ProviderValue.ReturnNewChydik(int.Parse(PlayerPrefs.GetString("LevelToLoad")), false);
-                        if (a != -64)
+                        int newChydikIndex = ProviderValue.ReturnNewChydik(int.Parse(PlayerPrefs.GetString("LevelToLoad")), false);
+                        if (newChydikIndex != -64)
                         {
-                            GhydikVkletke.sprite = ChydikiKletka[a];
+                            GhydikVkletke.sprite = ChydikiKletka[newChydikIndex];
                             UIAnim.SetTrigger("ShowKletka");
                         }
                     }
@@ -2415,20 +2415,20 @@ public class GameProcessController : MonoBehaviour
                 ObjTaskPanel.EnemyToKill.text = EnemyToKill.ToString();
                 if (EnemyToKill == 1)
                 {
-                    int a = ProviderValue.ReturnNewChydik(int.Parse(PlayerPrefs.GetString("LevelToLoad")), false);
-                    if (a != -64)
+                    int newChydikIndex = ProviderValue.ReturnNewChydik(int.Parse(PlayerPrefs.GetString("LevelToLoad")), false);
+                    if (newChydikIndex != -64)
                     {
-                        GhydikVkletke.sprite = ChydikiKletka[a];
+                        GhydikVkletke.sprite = ChydikiKletka[newChydikIndex];
                         UIAnim.SetTrigger("ShowKletka");
                     }
                 }
             }
             else
             {
-                int a = ProviderValue.ReturnNewChydik(int.Parse(PlayerPrefs.GetString("LevelToLoad")), false);
-                if (a != -64)
+                int newChydikIndex = ProviderValue.ReturnNewChydik(int.Parse(PlayerPrefs.GetString("LevelToLoad")), false);
+                if (newChydikIndex != -64)
                 {
-                    GhydikVkletke.sprite = ChydikiKletka[a];
+                    GhydikVkletke.sprite = ChydikiKletka[newChydikIndex];
                     UIAnim.SetTrigger("ShowKletka");
                 }
             }
@@ -2645,12 +2645,12 @@ public class GameProcessController : MonoBehaviour
     IEnumerator LoadWinLevel()
     {
         yield return null;
-        int temp = ProviderValue.ReturnNewChydik(ProviderValue.GetOpnLvl() - 1, OpnNew);
+        int newChydikIndex = ProviderValue.ReturnNewChydik(ProviderValue.GetOpnLvl() - 1, OpnNew);
         yield return new WaitForSeconds(2f);
-        if (temp != -64)
+        if (newChydikIndex != -64)
         {
             UIAnim.SetTrigger("OpnKletka");
-            ChydikiSerialized Chydik = ChydikireedSerialization.ChydikiSet.ChydikiSet[temp];
+            ChydikiSerialized Chydik = ChydikireedSerialization.ChydikiSet.ChydikiSet[newChydikIndex];
             ButtonInf tempNew = new ButtonInf();
             tempNew.selectedBombType = Chydik._bomb;
             tempNew.selectedColor = Chydik._color;
