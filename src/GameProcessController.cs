@@ -3249,11 +3249,11 @@ public class GameProcessController : MonoBehaviour
         }
         else
         {
-            int a = UnityEngine.Random.Range(0, AllButtonInBoard.Count);
-            ButtonInf btn = AllButtonInBoard[a];
+            int randomIndex = UnityEngine.Random.Range(0, AllButtonInBoard.Count);
+            ButtonInf btn = AllButtonInBoard[randomIndex];
             btn.CanDealDamage = true;
             btn.GetComponent<Collider>().enabled = false;
-            AllButtonInBoard.RemoveAt(a);   
+            AllButtonInBoard.RemoveAt(randomIndex);   
             btn.ThisBedBtn = true;
             btn.selectedState = StateBtn.obstracleMSoft;
             AllObstracleInBoard.Add(btn);
@@ -3270,8 +3270,8 @@ public class GameProcessController : MonoBehaviour
             ButtonInf btnToMove = null;
             if (New)
             {
-                int a = UnityEngine.Random.Range(0, AllButtonInBoard.Count);
-                btnToMove = AllButtonInBoard[a];
+                int randomIndex = UnityEngine.Random.Range(0, AllButtonInBoard.Count);
+                btnToMove = AllButtonInBoard[randomIndex];
             }
             else
             {
@@ -3303,8 +3303,8 @@ public class GameProcessController : MonoBehaviour
                 }
                 else
                 {
-                    int a = UnityEngine.Random.Range(0, AllButtonInBoard.Count);
-                    btnToMove = AllButtonInBoard[a];
+                    int randomIndex = UnityEngine.Random.Range(0, AllButtonInBoard.Count);
+                    btnToMove = AllButtonInBoard[randomIndex];
                 }
             }
             if (btnToMove != null)
