@@ -1843,14 +1843,14 @@ public class GameProcessController : MonoBehaviour
         // they fall into view.
         for (int i = 0; i < BoardV; i++)
         {
-            MatrixPosBtn GpB;
-            GpB.Height = pos;
-            GpB.Vight = i;
+            MatrixPosBtn topRowPos;
+            topRowPos.Height = pos;
+            topRowPos.Vight = i;
             for (int lp = 0; lp < BtnEmptyPos.Count; lp++)
             {
-                if (BtnEmptyPos[lp].Vight == GpB.Vight)
+                if (BtnEmptyPos[lp].Vight == topRowPos.Vight)
                 {
-                    if (BtnEmptyPos[lp].Height == GpB.Height)
+                    if (BtnEmptyPos[lp].Height == topRowPos.Height)
                     {
                         HaveEmptyPosInUpRow = true;
                         Vector3 posOnFild = new Vector3(i, pos + 13, 0);
