@@ -1156,16 +1156,16 @@ public class GameProcessController : MonoBehaviour
             // same-colour targets join ButtonRow and get collected.
             if (HaveBombInRow == true)
             {
-                List<ButtonInf> BtnInRw = new List<ButtonInf>();
+                List<ButtonInf> otherColorTargets = new List<ButtonInf>();
                 foreach (ButtonInf but in ButtonInBombRow)
                 {
                     if (but.ThisDontMyColor)
                     {
                         but.SetNormalBasicStats(true, true);
-                        BtnInRw.Add(but);
+                        otherColorTargets.Add(but);
                     }
                 }
-                foreach (ButtonInf but in BtnInRw)
+                foreach (ButtonInf but in otherColorTargets)
                 {
                     ButtonInBombRow.Remove(but);
                 }
