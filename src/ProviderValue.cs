@@ -168,9 +168,9 @@ public static class ProviderValue
     /// </summary>
     public static void PlusSaveNumer()
     {
-        int b = GetSaveNumber();
-        b++;
-        SetSaveNumber = b;
+        int saveNumber = GetSaveNumber();
+        saveNumber++;
+        SetSaveNumber = saveNumber;
     }
     public static void PlusRes1(int count)
     {
