@@ -308,14 +308,14 @@ public static class ProviderValue
     public static void SetEnergyRestoreSystem()
     {
         ClearEnergyDataTime();
-        int energyRestored = energyDefaultValue - GetEnergy();
-        DateTime time = DateTime.Now.AddSeconds(energyRestoreTimeSeconds * energyRestored);
+        int energyToRestore = energyDefaultValue - GetEnergy();
+        DateTime time = DateTime.Now.AddSeconds(energyRestoreTimeSeconds * energyToRestore);
         lastRestoreTime = time;
         // Written in the current culture's format and read back with DateTime.Parse, so both must
         // run under the same culture.
         PlayerPrefs.SetString(_DateTimeEnergy, lastRestoreTime.ToString());
         PlayerPrefs.SetInt(_EnergyRestoredCounter, 0);
-        PlayerPrefs.SetInt(_EnergyToRestoreCounter, energyRestored);
+        PlayerPrefs.SetInt(_EnergyToRestoreCounter, energyToRestore);
         ActionForEnergyNotification();
         if (OnEnergyTimeChanged != null)
             OnEnergyTimeChanged();
