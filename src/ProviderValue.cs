@@ -309,8 +309,7 @@ public static class ProviderValue
     {
         ClearEnergyDataTime();
         int energyToRestore = energyDefaultValue - GetEnergy();
-        DateTime time = DateTime.Now.AddSeconds(energyRestoreTimeSeconds * energyToRestore);
-        lastRestoreTime = time;
+        lastRestoreTime = DateTime.Now.AddSeconds(energyRestoreTimeSeconds * energyToRestore);
         // Written in the current culture's format and read back with DateTime.Parse, so both must
         // run under the same culture.
         PlayerPrefs.SetString(_DateTimeEnergy, lastRestoreTime.ToString());
