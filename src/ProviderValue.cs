@@ -347,8 +347,8 @@ public static class ProviderValue
 
             // Elapsed seconds since the schedule began. With 20 units scheduled and 11000 s left:
             // 12000 − 11000 = 1000 elapsed, which is 1 whole interval.
-            int count = energyRestoreTimeSeconds * cnt - (int)resultTime.TotalSeconds;
-            int intervals = Mathf.FloorToInt((float)(count / energyRestoreTimeSeconds));
+            int elapsedSeconds = energyRestoreTimeSeconds * cnt - (int)resultTime.TotalSeconds;
+            int intervals = Mathf.FloorToInt((float)(elapsedSeconds / energyRestoreTimeSeconds));
 
             // Only intervals not yet credited are added. If the clock moved back, the difference
             // can be negative and is held at zero.
