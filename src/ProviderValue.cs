@@ -533,9 +533,7 @@ public static class ProviderValue
         int count = PlayerPrefs.GetInt(chLvL[index]);
         count = count + 1;
         PlayerPrefs.SetInt(chLvL[index], count);
-        string _id = string.Empty;
-        _id = "zggrri";
-        AdjustEvent adjustEvent = new AdjustEvent(_id);
+        AdjustEvent adjustEvent = new AdjustEvent("zggrri");
         Adjust.trackEvent(adjustEvent);
         RePr();
     }
