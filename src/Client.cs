@@ -510,13 +510,11 @@ public class Client : Singleton<Client>
 
 	Сharacter ConvertJsonToСharacter(JSONNode json)
 	{
-		Сharacter character = new Сharacter
+		return new Сharacter
 		{
 			ID = json["ID"].AsInt,
 			L = json["L"].AsInt,
 			O = json["O"].AsBool,
 		};
-
-		return character;
 	}
 }
