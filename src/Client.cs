@@ -236,8 +236,7 @@ public class Client : Singleton<Client>
 
 		for (int i = 0; i < jsonCharacters.Count; i++)
 		{
-			Сharacter сharacter = ConvertJsonToСharacter(jsonCharacters[i]);
-			characters.Add(сharacter);
+			characters.Add(ConvertJsonToСharacter(jsonCharacters[i]));
 		}
 
 		UserInfo userInfo = new UserInfo
