@@ -239,7 +239,7 @@ public class Client : Singleton<Client>
 			characters.Add(ConvertJsonToСharacter(jsonCharacters[i]));
 		}
 
-		UserInfo userInfo = new UserInfo
+		Client.userInfo = new UserInfo
 		{
 			L = json["L"].AsInt,
 			E = json["E"].AsInt,
@@ -250,7 +250,6 @@ public class Client : Singleton<Client>
 			Сharacters = characters,
 		};
 
-		Client.userInfo = userInfo;
 		ProviderValue.SetBaseValue(Client.userInfo);
 		return true;
 	}
