@@ -90,14 +90,14 @@ public static class BoardreedSerialization
 		{
 			// ObstracleHP and selectedTypeBomb are not set, so they serialise as 0 and the enum's
 			// zero value.
-			ButtonSerialized i = new ButtonSerialized();
+			ButtonSerialized btn = new ButtonSerialized();
 
-			i.PosV = item.RowV;
-			i.PosH = item.RowH;
-			i.selectedState = item.selectedState;
-			i.colors = item.selectedColor;
+			btn.PosV = item.RowV;
+			btn.PosH = item.RowH;
+			btn.selectedState = item.selectedState;
+			btn.colors = item.selectedColor;
 
-			_boardSet.ButtonSet.Add(i);
+			_boardSet.ButtonSet.Add(btn);
 		}
 		// Expected to log 169.
 		Debug.Log(_boardSet.ButtonSet.Count);
