@@ -412,7 +412,7 @@ public class BoardSetSerialization
 
 	public void GenerateBoardStruct()
 	{
-		List<MatrixPosBtnSerialized> a = new List<MatrixPosBtnSerialized>();
+		List<MatrixPosBtnSerialized> btnList = new List<MatrixPosBtnSerialized>();
 		foreach (var item in ButtonSet)
 		{
 			// Assigning each field of a struct local before Add is what makes it definitely
@@ -426,9 +426,9 @@ public class BoardSetSerialization
 			btn.HpObs = item.ObstracleHP;
 			btn.selectedTypeBomb = item.selectedTypeBomb;
 
-			a.Add(btn);
+			btnList.Add(btn);
 		}
-		infoBtn = a.ToArray();
+		infoBtn = btnList.ToArray();
 	}
 }
 
