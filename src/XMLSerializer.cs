@@ -704,18 +704,16 @@ public static class ValueReedSerialization
 	}
 }
 /// <summary>
-/// The type parameter is named ChydikiSetSerialization, so inside this class that name is the
-/// generic parameter, not the class declared above; typeof and default refer to whatever type
-/// argument the caller supplies.
+/// typeof and default refer to whatever type argument T the caller supplies.
 /// </summary>
-public static class XMLSaver<ChydikiSetSerialization>
+public static class XMLSaver<T>
 {
-	public static void Save(ChydikiSetSerialization obj)
+	public static void Save(T obj)
 	{
 		StreamWriter sw = new StreamWriter(Application.dataPath + "/Resources/ChydikiData.xml");
 		try
 		{
-			XmlSerializer xs = new XmlSerializer(typeof(ChydikiSetSerialization));
+			XmlSerializer xs = new XmlSerializer(typeof(T));
 			xs.Serialize(sw, obj);
 		}
 		catch (System.Runtime.Serialization.SerializationException e)
@@ -730,7 +728,7 @@ public static class XMLSaver<ChydikiSetSerialization>
 		}
 	}
 
-	public static ChydikiSetSerialization Load(string fileName)
+	public static T Load(string fileName)
 	{
 		// The fileName argument is overwritten here, so the path is always the fixed
 		// ChydikiData.xml under Resources whatever the caller passes.
@@ -739,14 +737,14 @@ public static class XMLSaver<ChydikiSetSerialization>
 		{
 			// For a reference type argument this returns null when the file is absent; callers
 			// must check before use.
-			return default(ChydikiSetSerialization);
+			return default(T);
 		}
 
 		StreamReader sr = new StreamReader(fileName);
 		try
 		{
-			XmlSerializer xs = new XmlSerializer(typeof(ChydikiSetSerialization));
-			return (ChydikiSetSerialization)xs.Deserialize(sr);
+			XmlSerializer xs = new XmlSerializer(typeof(T));
+			return (T)xs.Deserialize(sr);
 		}
 		catch (System.Runtime.Serialization.SerializationException e)
 		{
