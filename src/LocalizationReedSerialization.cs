@@ -23,7 +23,6 @@ public static class LocalizationReedSerialization{
 	/// missing asset leaves textAsset null and the next line throws.
 	/// </summary>
 	public static void LoadFile(string _name){
-		string Save = _name;
 		XmlDocument doc = new XmlDocument();
 		UnityEngine.TextAsset textAsset = new UnityEngine.TextAsset();
 		textAsset = (UnityEngine.TextAsset)UnityEngine.Resources.Load (_name, typeof(UnityEngine.TextAsset));
@@ -45,7 +44,6 @@ public static class LocalizationReedSerialization{
 	/// the current language stays active.
 	/// </summary>
 	public static LocalizationSetSerialization GetAndLoadFile(string _name){
-		string Save = _name;
 		XmlDocument doc = new XmlDocument();
 		UnityEngine.TextAsset textAsset = new UnityEngine.TextAsset();
 		textAsset = (UnityEngine.TextAsset)UnityEngine.Resources.Load (_name, typeof(UnityEngine.TextAsset));
@@ -53,9 +51,7 @@ public static class LocalizationReedSerialization{
 		XmlSerializer reader = new XmlSerializer(typeof(LocalizationSetSerialization));
 		// Same root-node assumption as LoadFile: node 0 is expected to be the XML declaration.
 		XmlReader ItemReader = new XmlNodeReader (doc.ChildNodes[1]);
-		LocalizationSetSerialization SerializedString = 
-			(LocalizationSetSerialization) reader.Deserialize (ItemReader);
-		return SerializedString;
+		return (LocalizationSetSerialization) reader.Deserialize (ItemReader);
 	}
 
 
