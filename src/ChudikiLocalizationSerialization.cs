@@ -146,8 +146,7 @@ public static class ChudikiLocalizationReedSerialization
 
         XmlSerializer serializer = new XmlSerializer(typeof(ChudikiLocalizationSetSerialization));
         XmlReader reader = new XmlNodeReader(doc.ChildNodes[1]);
-        ChudikiLocalizationSetSerialization _locSet = (ChudikiLocalizationSetSerialization)serializer.Deserialize(reader);
-        return _locSet;
+        return (ChudikiLocalizationSetSerialization)serializer.Deserialize(reader);
 
 
     }
