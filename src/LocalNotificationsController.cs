@@ -89,7 +89,7 @@ public class LocalNotificationsController : Singleton<LocalNotificationsControll
         float elapsedTime = 0;
 
         var wr = UnityWebRequest.Delete("https://onesignal.com/api/v1/notifications/" + id + "?app_id=" + key);
-        var asyncW = wr.SendWebRequest();
+        wr.SendWebRequest();
 
         while (!wr.isDone)
         {
