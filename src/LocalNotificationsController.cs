@@ -155,8 +155,8 @@ public class LocalNotificationsController : Singleton<LocalNotificationsControll
         DateTime dt = DateTime.Now;
         DateTime d = dt.AddDays(1);
 
-        bool hourIsAfter = dt.Hour < eveningHour;
-        var dayTemp = hourIsAfter ? new DateTime(dt.Year, dt.Month, dt.Day, eveningHour, 0, 0) : new DateTime(d.Year, d.Month, d.Day, eveningHour, 0, 0);
+        bool hourIsBefore = dt.Hour < eveningHour;
+        var dayTemp = hourIsBefore ? new DateTime(dt.Year, dt.Month, dt.Day, eveningHour, 0, 0) : new DateTime(d.Year, d.Month, d.Day, eveningHour, 0, 0);
 
         RegisterNotification("DAILY_NOTIFICATION", "DailyNotification", dayTemp);
     }
