@@ -290,27 +290,27 @@ public class ShopManager : MonoBehaviour
 
         try
         {
-            ShopMetods goldshop = go.GetComponent<ShopMetods>();
-            goldshop.myManager = this;
-            goldshop.myPurchaser = myPurchaser;
+            ShopMetods shop = go.GetComponent<ShopMetods>();
+            shop.myManager = this;
+            shop.myPurchaser = myPurchaser;
             go.transform.SetParent(ParentShopTransform, false);
-            goldshop.memberPatentTransform = ParentShopTransform;
+            shop.memberPatentTransform = ParentShopTransform;
 
             switch (patch)
             {
                 case "G_shop":
-                    GoldMetods = goldshop;
+                    GoldMetods = shop;
                     break;
                 case "C_shop":
-                    CrystalMetods = goldshop;
+                    CrystalMetods = shop;
                     break;
                 case "E_shop":
-                    EnergyMetods = goldshop;
+                    EnergyMetods = shop;
                     break;
             }
 
             LoadPanel.SetActive(false);
-            goldshop.OpenPanel();
+            shop.OpenPanel();
         }
         catch
         {
