@@ -15,7 +15,7 @@ public class VideoRevard : MonoBehaviour
     int getRewardCount;
     Cam controller;
     public Text TimeToNexVideo;
-    int ch;
+    int videoPointComparison;
     public Text WachVideotext;
     public Sprite res1;
     public Sprite res2;
@@ -39,9 +39,9 @@ public class VideoRevard : MonoBehaviour
     }
     void Update()
     {
-        // ch >= 0 means the cooldown point has passed; ShowReclam reuses ch from the last Update.
-        ch = DateTime.Now.CompareTo(ProviderValue.GetPointTimeToVideo());
-        if (ch>= 0)
+        // videoPointComparison >= 0 means the cooldown point has passed; ShowReclam reuses videoPointComparison from the last Update.
+        videoPointComparison = DateTime.Now.CompareTo(ProviderValue.GetPointTimeToVideo());
+        if (videoPointComparison>= 0)
         {
             TimeToNexVideo.text = string.Empty;
             WachVideotext.text = LocalizationReedSerialization.GetNeedTextToUI("AtName20");
@@ -86,7 +86,7 @@ public class VideoRevard : MonoBehaviour
     {
         if (ProviderValue.InternetStatus())
         {
-            if (ch  >= 0 && controller.IsReady())
+            if (videoPointComparison  >= 0 && controller.IsReady())
             {
                 controller.ShowReclam();
                 AdjustEvent adEvent = new AdjustEvent("YOUR_ADJUST_EVENT_TOKEN");
