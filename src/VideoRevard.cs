@@ -67,7 +67,7 @@ public class VideoRevard : MonoBehaviour
         {
             RewardPanel.SetActive(true);
             BtnWachVideo.SetActive(!CanGetRevard);
-            spinBtnImg.color  = CanGetRevard ? new Color(1f, 1f, 1f, 1f) : new Color(0.5f,0.5f,0.5f,0.75f);
+            spinBtnImg.color  = CanGetRevard ? Color.white : new Color(0.5f,0.5f,0.5f,0.75f);
             AllreadySpinn = false;
         }
         
@@ -89,8 +89,7 @@ public class VideoRevard : MonoBehaviour
             if (videoPointComparison  >= 0 && controller.IsReady())
             {
                 controller.ShowReclam();
-                AdjustEvent adEvent = new AdjustEvent("YOUR_ADJUST_EVENT_TOKEN");
-                Adjust.trackEvent(adEvent);
+                Adjust.trackEvent(new AdjustEvent("YOUR_ADJUST_EVENT_TOKEN"));
                 ProviderValue.SetNexDateTimeToVideo();
 
             }
@@ -105,7 +104,7 @@ public class VideoRevard : MonoBehaviour
     /// </summary>
     public void VideoEndShow()
     {
-        spinBtnImg.color = new Color(1f, 1f, 1f, 1f);
+        spinBtnImg.color = Color.white;
         CanGetRevard = true;
         BtnWachVideo.SetActive(!CanGetRevard);
         getRewardCount = 1;
