@@ -172,7 +172,7 @@ namespace NiobiumStudios
 
             // 1/5f is 0.2, rounded up to 1, so gradation is always 1.
             int gradation = Mathf.Abs(Mathf.CeilToInt(1 / 5f));
-            int temp = 0;
+            int cyclePosition = 0;
             for (int i = 0; i < DailyRewards.instance.rewards.Count; i++)
             {
                 int day = i + 1;
@@ -187,12 +187,12 @@ namespace NiobiumStudios
                 dailyReward.day = day;
                 dailyReward.reward = reward;
                 dailyReward.Initialize();
-                // temp cycles 0 to 5, so every sixth day (6, 12, 18…) gets shines.
-                if (temp == 5) dailyReward.SetShines();
+                // cyclePosition cycles 0 to 5, so every sixth day (6, 12, 18…) gets shines.
+                if (cyclePosition == 5) dailyReward.SetShines();
                 dailyRewardsUI.Add(dailyReward);
-                temp ++;
+                cyclePosition ++;
 
-                if (temp == 6) temp = 0;
+                if (cyclePosition == 6) cyclePosition = 0;
             }
         }
         public void UpdateUI()
@@ -206,16 +206,16 @@ namespace NiobiumStudios
 
             foreach (DailyRewardUI reward in dailyRewardsUI)
             {
-                int item = reward.day;
+                int day = reward.day;
                 // availableReward takes precedence. Days up to lastReward are claimed and later
                 // ones are locked.
-                if (item == availableReward)
+                if (day == availableReward)
                 {
                     reward.state = DailyRewardUI.DailyRewardState.UNCLAIMED_AVAILABLE;
                     readyToClaim = true;
 
                 }
-                else if (item <= lastReward)
+                else if (day <= lastReward)
                 {
                     reward.state = DailyRewardUI.DailyRewardState.CLAIMED;
                 }
