@@ -150,7 +150,7 @@ public class DailyRewardManager : Singleton<DailyRewardManager>
         List<Reward> tempRewards = new List<Reward>();
 
         int currentRewardIndex = 0;
-        int k = 0;
+        int cyclePosition = 0;
         for (int i = 1; i <= 24; i++)
         {
             var element = rewards[currentRewardIndex];
@@ -158,7 +158,7 @@ public class DailyRewardManager : Singleton<DailyRewardManager>
             var reward = new Reward()
             {
                 unit = element.name,
-                reward = element.baseValue * (k == 5 ? Mathf.CeilToInt((float)i / 3) : i),
+                reward = element.baseValue * (cyclePosition == 5 ? Mathf.CeilToInt((float)i / 3) : i),
                 sprite = element.sprite
             };
 
@@ -166,15 +166,15 @@ public class DailyRewardManager : Singleton<DailyRewardManager>
 
             currentRewardIndex = currentRewardIndex == 0 ? 1 : 0;
 
-            k++;
-            if (k == 6)
+            cyclePosition++;
+            if (cyclePosition == 6)
             {
                 currentRewardIndex = 0;
-                k = 0;
+                cyclePosition = 0;
             }
-            else if (k == 4 || k == 5)
+            else if (cyclePosition == 4 || cyclePosition == 5)
             {
-                currentRewardIndex = k - 2;
+                currentRewardIndex = cyclePosition - 2;
             }
         }
 
