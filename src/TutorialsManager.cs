@@ -77,14 +77,14 @@ public class TutorialsManager : MonoBehaviour
     {
         float elapsedTime = 0f;
 
-        Color c = backPlate.color;
-        Color c2 = c;
-        c2.a = alpha;
+        Color startColor = backPlate.color;
+        Color targetColor = startColor;
+        targetColor.a = alpha;
 
         while (elapsedTime < duration)
         {
             elapsedTime += Time.deltaTime;
-            backPlate.color = Color.Lerp(c, c2, elapsedTime / duration);
+            backPlate.color = Color.Lerp(startColor, targetColor, elapsedTime / duration);
             yield return null;
         }
 
