@@ -134,8 +134,7 @@ public class AnimatorController : MonoBehaviour
 
     IEnumerator DealeyDead(GameObject Mob)
     {
-        var BedAnimCurr = Mob.GetComponent<Animator>();
-        BedAnimCurr.SetTrigger(Dead);
+        Mob.GetComponent<Animator>().SetTrigger(Dead);
         yield return new WaitForSeconds(5.0f);
         Destroy(Mob);
     }
