@@ -133,11 +133,11 @@ public class AudioControl : MonoBehaviour
     /// Keeps the music muted until the passed source stops. The first frame is skipped so that
     /// isPlaying already reflects the PlayOneShot just issued.
     /// </summary>
-    public IEnumerator MuteFonSource(AudioSource wepSourcePlayed)
+    public IEnumerator MuteFonSource(AudioSource playingSource)
     {
         FonSource.mute = true;
         yield return null;
-        while (wepSourcePlayed.isPlaying)
+        while (playingSource.isPlaying)
         {
             yield return null;
         }
