@@ -18,10 +18,10 @@ public class ActionTimer : MonoBehaviour
         do
         {
             yield return null;
-            float rT = Random.Range(8f, 23f);
-            yield return new WaitForSeconds(rT);
-            int boL = Random.Range(0, 10);
-            if (boL >= 7)
+            float delay = Random.Range(8f, 23f);
+            yield return new WaitForSeconds(delay);
+            int roll = Random.Range(0, 10);
+            if (roll >= 7)
             {
                 myAnim.SetTrigger("Action");
             }
