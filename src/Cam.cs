@@ -56,12 +56,12 @@ public class Cam : MonoBehaviour
     }
     public void ShowReclam()
     {
-        StartCoroutine(Sw());
+        StartCoroutine(ShowAdAndWait());
     }
     /// <summary>
     /// Waits until the ad stops showing before granting the spin through VideoEndShow.
     /// </summary>
-    IEnumerator Sw()
+    IEnumerator ShowAdAndWait()
     {
         if (Advertisement.isSupported)
         {
