@@ -17,7 +17,7 @@ public class MapBuilder : MonoBehaviour
         {
             btn = new GameObject();
         }
-        GameObject btnOblect = Instantiate(btn, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject btnOblect = Instantiate(btn, Vector3.zero, Quaternion.identity);
         Btns.Add(btnOblect);
         // The name is the 1-based button count, which is what the map code parses as the level
         // number.
@@ -60,8 +60,7 @@ public class MapBuilder : MonoBehaviour
         // Returns the decimal digit at position index counted from the left; e.g. GetInt(105, 1)
         // returns 0.
         char[] pInChars = FromInt.ToString().ToCharArray();
-        int intValue = int.Parse(pInChars[index].ToString());
-        return intValue;
+        return int.Parse(pInChars[index].ToString());
     }
     ///Удаляем кнопку
     public void DeleteBtn(int index)
