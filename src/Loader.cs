@@ -64,7 +64,6 @@ public class Loader : MonoBehaviour
 
         while (!async.isDone)
         {
-            float progress = async.progress;
             BarProgress.fillAmount = (async.progress / 0.9f);
 
             if (async.progress >= 0.9f)
