@@ -222,12 +222,12 @@ public class HouseInfoChudik : MonoBehaviour {
                     // Crystal price for the shortfall: one crystal per whole 25 of the first
                     // resource and per whole 5 of the second, plus one. Division is integer before
                     // the ceiling, so a shortfall of 60 and 7 costs 2 + 1 + 1 = 4.
-                    int c = 0;
+                    int crystalCost = 0;
                     if (ProviderValue.GetRes1() < CostRes1)
                     {
-                        int b = CostRes1 - ProviderValue.GetRes1();
-                        b = Mathf.CeilToInt(b / 25);
-                        c += b;
+                        int shortfall = CostRes1 - ProviderValue.GetRes1();
+                        shortfall = Mathf.CeilToInt(shortfall / 25);
+                        crystalCost += shortfall;
                         // When short, the player spends everything held of that resource and
                         // crystals cover the rest.
                         textRes1Up.text = ProviderValue.GetRes1().ToString();
@@ -238,9 +238,9 @@ public class HouseInfoChudik : MonoBehaviour {
                     }
                     if (ProviderValue.GetRes2() < CostRes2)
                     {
-                        int b = CostRes2 - ProviderValue.GetRes2();
-                        b = Mathf.CeilToInt(b / 5);
-                        c += b;
+                        int shortfall = CostRes2 - ProviderValue.GetRes2();
+                        shortfall = Mathf.CeilToInt(shortfall / 5);
+                        crystalCost += shortfall;
                         textRes2Up.text = ProviderValue.GetRes2().ToString();
                     }
                     else
@@ -249,8 +249,8 @@ public class HouseInfoChudik : MonoBehaviour {
                     }
 
 
-                    c++;
-                    textResCUp.text = c.ToString();
+                    crystalCost++;
+                    textResCUp.text = crystalCost.ToString();
                     PanelUppChydik.SetActive(true);
                 }
             }
