@@ -139,8 +139,8 @@ public class HouseLvlController : MonoBehaviour
                     case TouchPhase.Ended:
 
                         // Casts from the last recorded touch point, not the release point.
-                        Ray ray2 = Camera.main.ScreenPointToRay(TouchPos);
-                        Physics.Raycast(ray2, out hit, 1000f);
+                        Ray endedRay = Camera.main.ScreenPointToRay(TouchPos);
+                        Physics.Raycast(endedRay, out hit, 1000f);
                         if (hit.collider != null)
                         {
                             if (PreSelect)
