@@ -18,7 +18,7 @@ public class AnimShopLoader : MonoBehaviour
         myValue.plusByestResource.text = "+" + plusRes2.ToString();
         myValue.TextureByestResource.sprite = veBy;
 
-        if (ProviderValue.SoundIsAnable() == false)
+        if (ProviderValue.SoundIsMuted() == false)
         {
             mysound.Play();
         }

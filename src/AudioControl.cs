@@ -119,7 +119,7 @@ public class AudioControl : MonoBehaviour
         // Checks UiSourcePanel for presence but plays on UiSource; needs OpnPanleSounds to have at
         // least two entries.
         if (UiSourcePanel)
-            if (!ProviderValue.SoundIsAnable())
+            if (!ProviderValue.SoundIsMuted())
                 UiSource.PlayOneShot(OpnPanleSounds[1]);
     }
 
@@ -141,7 +141,7 @@ public class AudioControl : MonoBehaviour
         {
             yield return null;
         }
-        FonSource.mute = ProviderValue.MusicIsAnable();
+        FonSource.mute = ProviderValue.MusicIsMuted();
     }
 
     /// <summary>

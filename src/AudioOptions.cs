@@ -22,29 +22,28 @@ public class AudioOptions : MonoBehaviour
 
     public void FakeStart()
     {
-        // A true stored value mutes the sources, so here the flag means muted rather than enabled.
-        bool soundAnable = ProviderValue.SoundIsAnable();
+        bool soundMuted = ProviderValue.SoundIsMuted();
 
         if (soundSources != null && soundSources.Length > 0)
         {
             foreach (var s in soundSources)
             {
-                s.mute = soundAnable;
+                s.mute = soundMuted;
             }
         }
         if (mySource)
         {
-            mySource.mute = soundAnable;
+            mySource.mute = soundMuted;
         }
         if (myMusicSource)
         {
-            myMusicSource.mute = ProviderValue.MusicIsAnable();
+            myMusicSource.mute = ProviderValue.MusicIsMuted();
         }
         // Both toggles must be assigned or neither is updated.
         if (KrestiaAudio && KrestikMusic)
         {
-            KrestiaAudio.SetActive(ProviderValue.SoundIsAnable());
-            KrestikMusic.SetActive(ProviderValue.MusicIsAnable());
+            KrestiaAudio.SetActive(ProviderValue.SoundIsMuted());
+            KrestikMusic.SetActive(ProviderValue.MusicIsMuted());
         }
     }
 

@@ -50,8 +50,8 @@ public class OptionsPanelsMetods : MonoBehaviour
         //Проверяет наличие компонентов
         if ((KrestiaAudio != null) && (KrestikMusic != null))
         {
-            KrestiaAudio.SetActive(ProviderValue.SoundIsAnable());
-            KrestikMusic.SetActive(ProviderValue.MusicIsAnable());
+            KrestiaAudio.SetActive(ProviderValue.SoundIsMuted());
+            KrestikMusic.SetActive(ProviderValue.MusicIsMuted());
         }
         foreach (Text txt in myTexts)
         {
@@ -265,8 +265,8 @@ public class OptionsPanelsMetods : MonoBehaviour
         //Проверяет наличие компонентов
         if ((KrestiaAudio != null) && (KrestikMusic != null))
         {
-            KrestiaAudio.SetActive(ProviderValue.SoundIsAnable());
-            KrestikMusic.SetActive(ProviderValue.MusicIsAnable());
+            KrestiaAudio.SetActive(ProviderValue.SoundIsMuted());
+            KrestikMusic.SetActive(ProviderValue.MusicIsMuted());
         }
         // Applies the new audio settings through AudioOptions on the main camera.
         Camera.main.GetComponent<AudioOptions>().FakeStart();
@@ -279,8 +279,8 @@ public class OptionsPanelsMetods : MonoBehaviour
         //Проверяет наличие компонентов
         if ((KrestiaAudio != null) && (KrestikMusic != null))
         {
-            KrestiaAudio.SetActive(ProviderValue.SoundIsAnable());
-            KrestikMusic.SetActive(ProviderValue.MusicIsAnable());
+            KrestiaAudio.SetActive(ProviderValue.SoundIsMuted());
+            KrestikMusic.SetActive(ProviderValue.MusicIsMuted());
         }
         Camera.main.GetComponent<AudioOptions>().FakeStart();
     }

@@ -52,7 +52,7 @@ public class Parabola : MonoBehaviour
             speed = 45f;
         }
 
-        if (!ProviderValue.SoundIsAnable())
+        if (!ProviderValue.SoundIsMuted())
         {
             myOuput.Play();
         }
@@ -67,7 +67,7 @@ public class Parabola : MonoBehaviour
         {
             mySplash.emit = true;
 
-            if (!ProviderValue.SoundIsAnable())
+            if (!ProviderValue.SoundIsMuted())
             {
                 HitSource.Play();
                 SoundControl.EnemyDontLikeGetDamage();

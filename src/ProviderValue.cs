@@ -978,7 +978,7 @@ public static class ProviderValue
 
     #region
     /// <summary>
-    /// Toggles the flag; with no key yet it becomes 1. MusicIsAnable reads a missing key as 0, off.
+    /// Toggles the flag; with no key yet it becomes 1. MusicIsMuted reads a missing key as 0, not muted.
     /// </summary>
     public static void SetAnableMusic()
     {
@@ -998,7 +998,7 @@ public static class ProviderValue
             PlayerPrefs.SetInt(_Music, 1);
         }
     }
-    public static bool MusicIsAnable()
+    public static bool MusicIsMuted()
     {
         if (PlayerPrefs.GetInt(_Music) == 1)
         {
@@ -1028,7 +1028,7 @@ public static class ProviderValue
             PlayerPrefs.SetInt(_Sound, 1);
         }
     }
-    public static bool SoundIsAnable()
+    public static bool SoundIsMuted()
     {
         return PlayerPrefs.GetInt(_Sound) == 1;
     }

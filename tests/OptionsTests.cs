@@ -36,13 +36,13 @@ public class OptionsTests : Fixture
         var sources = audio.soundSources.Append(audio.mySource).ToList();
 
         Click("OptionsPanelsMetods.Sound");
-        Assert.True(ProviderValue.SoundIsAnable());
+        Assert.True(ProviderValue.SoundIsMuted());
         Assert.True(panel.KrestiaAudio.activeSelf);
         Assert.All(sources, s => Assert.True(s.mute));
         Assert.False(audio.myMusicSource.mute);
 
         Click("OptionsPanelsMetods.Sound");
-        Assert.False(ProviderValue.SoundIsAnable());
+        Assert.False(ProviderValue.SoundIsMuted());
         Assert.False(panel.KrestiaAudio.activeSelf);
         Assert.All(sources, s => Assert.False(s.mute));
         AssertNoErrors();
