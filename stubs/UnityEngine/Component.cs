@@ -220,6 +220,7 @@ namespace UnityEngine
             get { return parentValue == null ? this : parentValue.root; }
         }
 
+        // Depth first over this object and its children (inactive ones too when includeInactive is set).
         internal void CollectInChildren<T>(List<T> found, bool includeInactive)
         {
             if (!includeInactive && !gameObject.activeInHierarchy)
@@ -237,29 +238,6 @@ namespace UnityEngine
             {
                 child.CollectInChildren(found, includeInactive);
             }
-        }
-
-        // Depth first over this object and its children, active objects only.
-        internal Component FindInChildren(Type type)
-        {
-            if (!gameObject.activeInHierarchy)
-            {
-                return null;
-            }
-            Component found = gameObject.GetComponent(type);
-            if (found != null)
-            {
-                return found;
-            }
-            foreach (Transform child in children)
-            {
-                found = child.FindInChildren(type);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
         }
 
         internal void TakeOver(Transform old)

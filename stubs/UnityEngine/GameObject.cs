@@ -126,7 +126,9 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>()
         {
-            return transformValue.FindInChildren(typeof(T)) is T found ? found : default(T);
+            List<T> found = new List<T>();
+            transformValue.CollectInChildren(found, false);
+            return found.Count > 0 ? found[0] : default(T);
         }
 
         internal Component GetComponent(Type type)
